@@ -1,0 +1,37 @@
+namespace AirPlug
+{
+    public class  MessageProcessor
+    {
+        /*
+            Test to see if an incoming message contains a specific trigger message
+        If so 
+                * return the trigger message
+                * else return null to indicate that this isn't a trigger message
+        */
+        public static Message getTriggerMessage(Message msg)
+    {
+
+            // The message payload is expected to be an ObjectDictionary; a payload of another type
+            // makes this cast throw.
+            ObjectDictionary dict = (ObjectDictionary)msg.obj;
+            if (dict == null)
+            {
+                return null;
+            }
+
+            // Only a dictionary with exactly three entries is treated as a trigger wrapper.
+            if (dict.getCount() != 3 )
+            {
+                return null;
+            }
+
+            Message trigger=(Message)dict.get("TriggerMessage");
+            if (trigger==null)
+            {
+                return null;
+            }
+
+            return trigger;
+        }
+    }
+}

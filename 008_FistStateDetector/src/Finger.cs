@@ -1,0 +1,57 @@
+namespace FistStateDetector
+{
+    /// <summary>
+    /// In a reading, Unknown means the value fell between the two thresholds. In a gesture pattern
+    /// it means any state.
+    /// </summary>
+    enum FingerState
+    {
+        Open,
+        Closed,
+        Unknown
+    }
+
+    enum FingerType
+    {
+        First,
+        Second,
+        Third,
+        Fourth,
+        Fifth
+    }
+
+    /// <summary>
+    /// When both thresholds are equal, as the text boxes set them, there is no Unknown band. For
+    /// example 120,120 gives Open at 120 and Closed at 121.
+    /// </summary>
+    class FingerDefinition
+    {
+        public FingerType fingerType;
+        public int downThreshold;
+        public int upperThreshold;
+
+        /* downTreshold - lower border for sensor and under which is considered open
+         * upperTreshold - upper border for sensor and over tis value, states that sensor is closed
+         * in between stands sensor does not know were he is
+         **/
+        public FingerDefinition(int downThreshold, int upperThreshold)
+        {
+            this.downThreshold = downThreshold;
+            this.upperThreshold = upperThreshold;
+        }
+
+        /// <summary>
+        /// A single threshold is used for both borders, so this definition has no Unknown band.
+        /// </summary>
+        public FingerDefinition( int downThreshold)
+        {
+            this.downThreshold = downThreshold;
+            this.upperThreshold = this.downThreshold;
+        }
+
+        public override string ToString()
+        {
+            return downThreshold.ToString() + "," + upperThreshold.ToString();
+        }
+    }
+}

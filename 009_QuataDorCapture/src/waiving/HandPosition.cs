@@ -1,0 +1,14 @@
+using System;
+
+namespace QuataDorCapture.waiving
+{
+    struct HandPosition
+    {
+        /// <summary>
+        /// Tracked hand coordinates, while timeOfArrival stays private to this struct.
+        /// </summary>
+        public float x;
+        public float y;
+        private DateTime timeOfArrival;
+    }
+}
