@@ -11,6 +11,8 @@ namespace QuataDor
     [ComImport, Guid("ADE1E272-C86A-460D-B7B9-3051F310E4D0"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
     public interface INPCamera
     {
+        [DispId(1)]
+        int SerialNumber { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; }
         [DispId(50)]
         void Start();
         [DispId(0x33)]

@@ -9,6 +9,8 @@ namespace QuataDor
     [ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable), DefaultMember("Item"), Guid("73CF9A64-837A-4F05-9BF6-8A253CE16E46")]
     public interface INPCameraFrame : IEnumerable
     {
+        [DispId(1)]
+        int Count { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; }
         /// <summary>
         /// DispId -4 marks the new-enum member. The custom marshaler adapts the COM enumerator so
         /// foreach can walk the frame.

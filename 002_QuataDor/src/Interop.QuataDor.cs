@@ -16,6 +16,18 @@ namespace QuataDor {
     [ComImport()]
     public class NPCameraClass : NPCamera, _INPCameraEvents_Event, INPCamera {
         
+        // Events
+        public virtual extern event _INPCameraEvents_FrameAvailableEventHandler FrameAvailable;
+        public virtual extern event _INPCameraEvents_SwitchChangeEventHandler SwitchChange;
+
+        // Properties
+        [DispId(1)]
+        public virtual extern int SerialNumber {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1)]
+            get;
+        }
+
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(50)]
@@ -67,6 +79,10 @@ namespace QuataDor {
     [ComImport()]
     public class NPCameraCollectionClass : NPCameraCollection, System.Collections.IEnumerable, _INPCameraCollectionEvents_Event, INPCameraCollection {
         
+        // Events
+        public virtual extern event _INPCameraCollectionEvents_DeviceArrivalEventHandler DeviceArrival;
+        public virtual extern event _INPCameraCollectionEvents_DeviceRemovalEventHandler DeviceRemoval;
+
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
         [TypeLibFunc(TypeLibFuncFlags.FRestricted)]
@@ -101,6 +117,14 @@ namespace QuataDor {
     [DefaultMember("Item")]
     public class NPCameraFrameClass : INPCameraFrame, NPCameraFrame, System.Collections.IEnumerable {
         
+        // Properties
+        [DispId(1)]
+        public virtual extern int Count {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1)]
+            get;
+        }
+
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
         [TypeLibFunc(TypeLibFuncFlags.FRestricted)]
@@ -126,6 +150,23 @@ namespace QuataDor {
     [ComImport()]
     public class NPObjectClass : NPObject, INPObject {
         
+        // Properties
+        [DispId(1)]
+        public virtual extern object X {
+            [return: MarshalAs(UnmanagedType.Struct)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1)]
+            get;
+        }
+
+        [DispId(2)]
+        public virtual extern object Y {
+            [return: MarshalAs(UnmanagedType.Struct)]
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(2)]
+            get;
+        }
+
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(50)]
@@ -138,6 +179,17 @@ namespace QuataDor {
     [ComImport()]
     public class NPSmoothingClass : NPSmoothing, INPSmoothing {
         
+        // Properties
+        [DispId(1)]
+        public virtual extern int Amount {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            [DispId(1)]
+            set;
+        }
+
         // Methods
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(50)]
@@ -239,11 +291,9 @@ namespace QuataDor {
     /// Hidden delegate used by the runtime to bridge the DeviceArrival event to managed handlers.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _INPCameraCollectionEvents_DeviceArrivalEventHandler([MarshalAs(UnmanagedType.Interface)] NPCamera pCamera);
     
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _INPCameraCollectionEvents_DeviceRemovalEventHandler([MarshalAs(UnmanagedType.Interface)] NPCamera pCamera);
     
     /// <summary>
@@ -265,7 +315,6 @@ namespace QuataDor {
         void SwitchChange([MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, int lNewSwitchState);
     }
     
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void _INPCameraEvents_FrameAvailableEventHandler([MarshalAs(UnmanagedType.Interface)] NPCamera pCamera);
     
@@ -273,6 +322,76 @@ namespace QuataDor {
     /// lNewSwitchState carries the new state reported with SwitchChange.
     /// </summary>
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void _INPCameraEvents_SwitchChangeEventHandler([MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, int lNewSwitchState);
+
+    /// <summary>
+    /// Coclass interfaces: each carries the GUID of its default interface, and CoClass names the
+    /// class that new creates.
+    /// </summary>
+    [ComImport()]
+    [Guid("ADE1E272-C86A-460D-B7B9-3051F310E4D0")]
+    [CoClass(typeof(NPCameraClass))]
+    public interface NPCamera : INPCamera, _INPCameraEvents_Event {
+    }
+
+    [ComImport()]
+    [Guid("28E501BB-FDD9-46CF-A112-741587110F0E")]
+    [CoClass(typeof(NPCameraCollectionClass))]
+    public interface NPCameraCollection : INPCameraCollection, _INPCameraCollectionEvents_Event {
+    }
+
+    [ComImport()]
+    [Guid("73CF9A64-837A-4F05-9BF6-8A253CE16E46")]
+    [CoClass(typeof(NPCameraFrameClass))]
+    public interface NPCameraFrame : INPCameraFrame {
+    }
+
+    [ComImport()]
+    [Guid("6E439CE4-AB0D-44B8-BF1E-644C5CC489DC")]
+    [CoClass(typeof(NPObjectClass))]
+    public interface NPObject : INPObject {
+    }
+
+    [ComImport()]
+    [Guid("0EDD3505-855C-4D91-A9C1-DCBEC1B816FA")]
+    [CoClass(typeof(NPSmoothingClass))]
+    public interface NPSmoothing : INPSmoothing {
+    }
+
+    [ComImport()]
+    [Guid("9124C9A9-9296-4E89-973D-4F3C502E36CA")]
+    [CoClass(typeof(NPVectorClass))]
+    public interface NPVector : INPVector2 {
+    }
+
+    [ComImport()]
+    [Guid("9124CA00-9296-4E89-973D-4F3C502E36CA")]
+    [CoClass(typeof(NPAviClass))]
+    public interface NPAvi : INPAvi {
+    }
+
+    /// <summary>
+    /// A point that GetPoint returns; the type library gives it no members that this code calls.
+    /// </summary>
+    public interface NPPoint {
+    }
+
+    /// <summary>
+    /// Event interfaces: the runtime routes their events through the matching EventProvider.
+    /// </summary>
+    [ComVisible(false)]
+    [ComEventInterface(typeof(_INPCameraEvents), typeof(_INPCameraEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _INPCameraEvents_Event {
+        event _INPCameraEvents_FrameAvailableEventHandler FrameAvailable;
+        event _INPCameraEvents_SwitchChangeEventHandler SwitchChange;
+    }
+
+    [ComVisible(false)]
+    [ComEventInterface(typeof(_INPCameraCollectionEvents), typeof(_INPCameraCollectionEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    public interface _INPCameraCollectionEvents_Event {
+        event _INPCameraCollectionEvents_DeviceRemovalEventHandler DeviceRemoval;
+        event _INPCameraCollectionEvents_DeviceArrivalEventHandler DeviceArrival;
+    }
 }

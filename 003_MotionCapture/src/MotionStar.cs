@@ -666,7 +666,7 @@ namespace MotionCapture
 		[STAThread]
 		static void Main(string[] args)
 		{
-		    MotionStar mc = new MotionStar();
+		    MotionStar mc = args.Length > 0 ? new MotionStar(args[0]) : new MotionStar();
 			mc.initialize();
 
 			for(int t = 0; t < 5; t++)

@@ -17,7 +17,7 @@ namespace AirPlug
 		{
 			Tester tester = new Tester();
 			
-			AirPlug a= new AirPlug("Tester", "203.0.113.10", 10000,tester);
+			AirPlug a= new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000,tester);
 			if(!a.init() )
 			{
 				Console.WriteLine("Fail to connect to CNS.");

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Threading;
 using AirPlug;
 using MotionCapture;
+using Message = AirPlug.Message;
 
 namespace Pointing {
     enum Status { idle, pointingRight, pointingLeft };
@@ -26,7 +27,7 @@ namespace Pointing {
             // Starts idle, so the first pointing gesture is always posted.
             Status myStatus = Status.idle;
 
-            MotionStar motionStar = new MotionStar("10.228.144.95");
+            MotionStar motionStar = new MotionStar(args.Length > 0 ? args[0] : "10.228.144.95");
             motionStar.initialize();
 
             // connecting to AirPlug

@@ -14,7 +14,7 @@ namespace AirPlug
             Tester obj = new Tester();
 			
             // Name server address and port are fixed here rather than read from Config.
-            AirPlug plug = new AirPlug("Tester", "203.0.113.10", 10000, obj);
+            AirPlug plug = new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000, obj);
 			
             bool result = plug.init();
 			if( ! result ) {
