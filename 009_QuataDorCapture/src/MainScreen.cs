@@ -5,7 +5,6 @@ using QuataDor;
 using System.Collections.Generic;
 using QuataDorCapture.drawings;
 using QuataDorCapture.camera;
-using QuataDorCapture.utils;
 using QuataDorCapture.waiving;
 using QuataDorCapture;
 using QuataDorCapture.calibration;
@@ -473,6 +472,18 @@ namespace QuataDorCapture
            
         }
 
+        /// <summary>
+        /// Joins the first camera's frames to FrameArrivesCameraOne; with no camera, lets it report so.
+        /// </summary>
+        private void environmentSetup(object sender, EventArgs e)
+        {
+            this.camera = CameraManager.getInstance().cameraOne;
+            if (this.camera != null)
+                this.camera.FrameAvailable += new _INPCameraEvents_FrameAvailableEventHandler(this.FrameArrivesCameraOne);
+            else
+                this.FrameArrivesCameraOne(null);
+        }
+
         private void openOptionsScreen(object sender, EventArgs e)
         {
             this.optionsScreen.ShowDialog();
@@ -497,6 +508,7 @@ namespace QuataDorCapture
 
         public void startCalibration()
         {  
+            this.BeginInvoke(new EventHandler(this.OnStartCalibration), this, EventArgs.Empty);
         }
 
         private void OnStartCalibration(object sender, EventArgs e)

@@ -15,6 +15,14 @@ namespace QuataDorCapture.camera
         public NPCamera cameraTwo = null;
         private static CameraManager manager = null;
 
+        private CameraManager()
+        {
+            cameras = new NPCameraCollectionClass();
+            cameras.DeviceArrival += new _INPCameraCollectionEvents_DeviceArrivalEventHandler(this.cameras_DeviceArrival);
+            cameras.DeviceRemoval += new _INPCameraCollectionEvents_DeviceRemovalEventHandler(this.cameras_DeviceRemoval);
+            cameras.Enum();
+        }
+
         /*
          * Creates the only instance of cameraManager
          */
