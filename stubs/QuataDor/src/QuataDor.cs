@@ -76,10 +76,12 @@ namespace QuataDor
 
         public void Start()
         {
-            SynchronizationContext context = SynchronizationContext.Current ?? new SynchronizationContext();
+            // A window of this thread's own carries each frame into its message loop.
+            Control loop = new Control();
+            IntPtr handle = loop.Handle;
             TextReader reader = input;
             running = true;
-            Thread t = new Thread(() => readFrames(reader, context));
+            Thread t = new Thread(() => readFrames(reader, loop));
             t.IsBackground = true;
             t.Start();
         }
@@ -89,7 +91,7 @@ namespace QuataDor
             running = false;
         }
 
-        private void readFrames(TextReader reader, SynchronizationContext context)
+        private void readFrames(TextReader reader, Control loop)
         {
             string last = null;
             try
@@ -103,12 +105,12 @@ namespace QuataDor
                         break;
                     last = line;
                     NPCameraFrame frame = NPCameraFrame.parse(line);
-                    context.Send(delegate
+                    loop.Invoke((MethodInvoker)delegate
                     {
                         current = frame;
                         if (running && FrameAvailable != null)
                             FrameAvailable(this);
-                    }, null);
+                    });
                     Thread.Sleep(1000 / 120 + 1);
                 }
             }
