@@ -2,6 +2,7 @@ using System;
 using AirPlug;
 using TKINPUTU9Lib;
 using System.Windows.Forms;
+using Message = AirPlug.Message;
 
 
 
