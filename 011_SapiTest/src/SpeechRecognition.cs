@@ -26,8 +26,25 @@ namespace SapiTest
 		public string WB;
 		AirPlug.AirPlug plug;
 
+		public SpeechRecognition()
+		{
+			Config conf = new Config();
+			CNS_ADDRESS = conf.CNS_ADDRESS;
+			CNS_PORT = conf.CNS_PORT;
+			WB = conf.WHITE_BOARD;
+		}
+
 		public void enableSR()
 		{
+			// The shared context is created once, on the first start, and raises its events on
+			// this thread.
+			if (objRecoContext == null)
+			{
+				objRecoContext = new SpeechLib.SpSharedRecoContext();
+				objRecoContext.Recognition += new SpeechLib._ISpeechRecoContextEvents_RecognitionEventHandler(RecoContext_Recognition);
+				objRecoContext.Hypothesis += new SpeechLib._ISpeechRecoContextEvents_HypothesisEventHandler(RecoContext_Hypothesis);
+			}
+
 			// The context stays disabled while the grammar is rebuilt and is enabled only once the
 			// new rules are active.
 			objRecoContext.State = SpeechLib.SpeechRecoContextState.SRCS_Disabled;
