@@ -15,7 +15,7 @@ namespace AirPlug
         public int CNS_PORT=10000;
         public Config(string filename)
         {
-            FileStream fs = new FileStream(filename, FileMode.Open);
+            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             XmlDocument doc = new XmlDocument();
             // With no resolver, external entities and DTDs are not fetched while loading.
             doc.XmlResolver = null;
