@@ -197,12 +197,12 @@ namespace SpeechLib
     class Phrase : ISpeechRecoResult, ISpeechPhraseInfo, ISpeechPhraseRule
     {
         private readonly string rule;
-        private readonly string[] words;
+        private readonly string text;
 
         public Phrase(string rule, string text)
         {
             this.rule = rule;
-            words = text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            this.text = text;
         }
 
         public ISpeechPhraseInfo PhraseInfo
@@ -221,12 +221,11 @@ namespace SpeechLib
         }
 
         /// <summary>
-        /// The words from StartElement on, Elements of them, or all the rest for -1.
+        /// The whole phrase, as 011 asks for it (from element 0, all elements).
         /// </summary>
         public string GetText(int StartElement, int Elements, bool UseReplacements)
         {
-            int count = Elements < 0 ? words.Length - StartElement : Elements;
-            return string.Join(" ", words, StartElement, count);
+            return text;
         }
     }
 }
