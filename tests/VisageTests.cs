@@ -20,6 +20,13 @@ namespace Tests
             Assert.Equal(PlayerCommand.Speak, op.command);
             Assert.Equal("Hello<BOOKMARK MARK='left'/>there", op.text);
             Assert.Equal(PlayerCommand.Null, agent.getNextOperation().command);
+
+            agent.acceptMessage(Wrap.delivery(new Message("console", "WB1", VisageAgent.TRIGGER_CAST,
+                "<cast><phrase>Outer <phrase>inner</phrase> end</phrase></cast>", "xml")));
+            agent.acceptMessage(Wrap.delivery(new Message("console", "WB1", VisageAgent.TRIGGER_CAST,
+                "<cast><phrase>Look <gesture/>here</phrase></cast>", "xml")));
+            Assert.Equal("Outer inner end", agent.getNextOperation().text);
+            Assert.Equal("Look <BOOKMARK MARK='left'/>here", agent.getNextOperation().text);
         }
     }
 }

@@ -128,20 +128,18 @@ namespace VisageOpenAir
                     output += "<BOOKMARK MARK='right'/>";
                 }
              }
-            else if (node.LocalName.Equals("phrase"))
-            {
-                // InnerText already holds all nested text, and the child loop below still visits
-                // the phrase's element children, so text inside a nested phrase is appended twice.
-                output += node.InnerText;
-            }
             XmlNodeList children = node.ChildNodes;
             
             for (int i = 0; i < children.Count; ++i)
             {
-                // Text and comment nodes are skipped here; only phrase elements contribute text.
+                // Only a phrase's own text nodes contribute text; comment nodes are skipped.
                 if (children[i].NodeType == XmlNodeType.Element )
                 {
                     output = traverseCastCommand((System.Xml.XmlElement)children[i], output);
+                }
+                else if (children[i].NodeType == XmlNodeType.Text && node.LocalName.Equals("phrase"))
+                {
+                    output += children[i].Value;
                 }
             }
 
