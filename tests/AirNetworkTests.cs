@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Threading;
 using AirPlug;
 using QuataDorCapture;
@@ -46,6 +48,27 @@ namespace Tests
             c.destroy();
             target.plug.destroy();
             asker.plug.destroy();
+        }
+
+        [Fact]
+        public void DestroyEndsTheReceivingConnectionQuietly()
+        {
+            Listener listener = new Listener("destroyed_listener");
+            Hashtable receive = (Hashtable)typeof(Communicator).GetField("receiveConnections", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(listener.plug);
+            MethodInfo run = typeof(NetworkConnection).GetMethod("run", BindingFlags.NonPublic | BindingFlags.Instance);
+            // A second reader runs the connection's loop as its own thread does, so that the way
+            // it ends can be seen here (the test host swallows exceptions on other threads).
+            Exception thrown = null;
+            Thread reader = new Thread(() =>
+            {
+                try { run.Invoke(receive["WB1"], null); }
+                catch (TargetInvocationException e) { thrown = e.InnerException; }
+            });
+            reader.Start();
+            Thread.Sleep(300);
+            listener.plug.destroy();
+            Assert.True(reader.Join(5000));
+            Assert.Null(thrown);
         }
 
         [Fact]

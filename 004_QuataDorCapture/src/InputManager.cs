@@ -28,9 +28,8 @@ namespace QuataDorCapture
             if (!plug.Init())
             {
                 Console.WriteLine("Fail to connect to CNS.");
-                // Application.Exit does not stop this method, so setup continues even after a
-                // failed connection.
                 Application.Exit();
+                return;
             }
 
 

@@ -68,6 +68,7 @@ namespace AirPlug
 		public void stopAll() 
 		{
 		    shouldBeRunning = false;
+		    listener.Stop();
 		}
 		
 		/// <summary>
@@ -112,8 +113,11 @@ namespace AirPlug
 				}
 			
 		    } catch(Exception e) {
-		    	Console.WriteLine(e);
-				Console.WriteLine(e.StackTrace);
+		    	// stopAll ends a waiting accept with an exception; only other failures are told.
+		    	if(shouldBeRunning) {
+		    		Console.WriteLine(e);
+					Console.WriteLine(e.StackTrace);
+		    	}
 			}
 			destroy();
 		}

@@ -31,7 +31,8 @@ namespace AirPlug
         private Time lastWrite = new Time();
 
         /// <summary>
-        /// Cleared by destroy to end the run loop after its current pass.
+        /// Cleared by destroy to end the run loop after its current pass, or at once if the loop
+        /// is blocked in a read of the stream that destroy closes.
         /// </summary>
         private bool shouldBeRunning = true;
         public NetworkConnection(string host, int port, NetMessageProtocol netProtocol)
@@ -76,7 +77,15 @@ namespace AirPlug
                 else
                 {
 
-                    message = netProtocol.receiveMessage(ns, 100);
+                    try
+                    {
+                        message = netProtocol.receiveMessage(ns, 100);
+                    }
+                    catch (Exception) when (!shouldBeRunning)
+                    {
+                        // destroy closed the stream under this read.
+                        break;
+                    }
                     if (message != null)
                     {
                         toSend = messageReceiver.receiveMessage(message);

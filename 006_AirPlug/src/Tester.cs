@@ -22,6 +22,7 @@ namespace AirPlug
 			{
 				Console.WriteLine("Fail to connect to CNS.");
 				System.Windows.Forms.Application.Exit();
+				return;
 			}
 			if(!a.openTwoWayConnectionTo("WB1"))
 			{

@@ -57,9 +57,8 @@ namespace VisageOpenAir
             plug = new AirPlug.AirPlug(MY_NAME, CNS_ADDRESS, CNS_PORT, this);
             if(!plug.init()) {
                 System.Console.WriteLine("Fail to connect to CNS.");
-                // Exit does not stop start; it goes on to try the board connection and triggers on
-                // a plug that failed to init.
                 System.Windows.Forms.Application.Exit();
+                return;
             };
 
             if (!plug.openTwoWayConnectionTo(WB))

@@ -20,6 +20,7 @@ namespace AirPlug
 			if( ! result ) {
 				System.Console.WriteLine( "Fail to connect to CNS." );
 				Application.Exit();
+				return;
 			}
 			
 			result = plug.openTwoWayConnectionTo("WB1") ;
