@@ -98,6 +98,8 @@ namespace Tests
 
             File.WriteAllText("calibrationDataGlove.txt", "10,20\n30;40\n50,60\n");
             Assert.Equal("10,20\n5,5\n5,5\n5,5\n5,5", reader.getPointsFromDisk().ToString());
+            reader.savePointsToDisk(saved);
+            Assert.Equal("10,20\n5,5\n5,5\n5,5\n70,80", File.ReadAllText("calibrationDataGlove.txt"));
             File.Delete("calibrationDataGlove.txt");
             Assert.Equal("5,5\n5,5\n5,5\n5,5\n5,5", reader.getPointsFromDisk().ToString());
         }

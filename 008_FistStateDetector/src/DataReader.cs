@@ -19,19 +19,19 @@ namespace FistStateDetector
             HandDefinition hand = new HandDefinition();
             try
             {
-                 TextReader tr = new StreamReader("calibrationDataGlove.txt");
-
-                hand.addFinger(FingerType.First, getFinger(tr.ReadLine()));
-                hand.addFinger(FingerType.Second, getFinger(tr.ReadLine()));
-                hand.addFinger(FingerType.Third, getFinger(tr.ReadLine()));
-                hand.addFinger(FingerType.Fourth, getFinger(tr.ReadLine()));
-                hand.addFinger(FingerType.Fifth, getFinger(tr.ReadLine()));
-                tr.Close();
+                using (TextReader tr = new StreamReader("calibrationDataGlove.txt"))
+                {
+                    hand.addFinger(FingerType.First, getFinger(tr.ReadLine()));
+                    hand.addFinger(FingerType.Second, getFinger(tr.ReadLine()));
+                    hand.addFinger(FingerType.Third, getFinger(tr.ReadLine()));
+                    hand.addFinger(FingerType.Fourth, getFinger(tr.ReadLine()));
+                    hand.addFinger(FingerType.Fifth, getFinger(tr.ReadLine()));
+                }
               
             }
             catch (Exception ex)
             {
-                Console.Out.WriteLine("Problems reading the calibrationData.txt");
+                Console.Out.WriteLine("Problems reading the calibrationDataGlove.txt");
                 
             }
 
