@@ -1,5 +1,7 @@
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
 using MotionCapture;
 using Xunit;
 
@@ -30,6 +32,15 @@ namespace Tests
                     for (int i = 0; i < 6; i++)
                         Assert.InRange(data.data[0][i], expected[i] - (i < 3 ? step : angleStep), expected[i] + (i < 3 ? step : angleStep));
                 }
+                mc.finalize();
+
+                // A sensor set to no data answers with a record of no data, which ends the parse.
+                mc = new MotionStar("127.0.0.1");
+                typeof(MotionStar).GetField("birdsRequired", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mc, 0);
+                mc.initialize();
+                Task<MC_Data> empty = Task.Run(() => mc.single_shot());
+                Assert.True(empty.Wait(5000), "the no-data record was parsed forever");
+                Assert.Empty(empty.Result.data);
                 mc.finalize();
             }
             finally

@@ -595,11 +595,13 @@ namespace MotionCapture
 			catch (MotionCaptureException e)
 			{
 				Console.WriteLine("In initialization: " + e.Error);
+				if (this.cmdStream != null) this.cmdStream.Close();
 				throw new MotionCaptureException(ErrorID.INITIALIZE);
 			}
 			catch (Exception e)
 			{
 				Console.WriteLine("In initialization: " + e);
+				if (this.cmdStream != null) this.cmdStream.Close();
 				throw new MotionCaptureException(ErrorID.INITIALIZE);
 			}
 		
@@ -648,9 +650,6 @@ namespace MotionCapture
 			{
 				send_stop(this.cmdWriter,this.resReader);
 				send_shutdown(this.cmdWriter,this.resReader);
-				this.cmdWriter.Close();
-				this.resReader.Close();
-				this.cmdStream.Close();
 			}
 			catch (MotionCaptureException e)
 			{
@@ -660,6 +659,12 @@ namespace MotionCapture
 			catch(Exception e)
 			{
 				Console.WriteLine(e);
+			}
+			finally
+			{
+				this.cmdWriter.Close();
+				this.resReader.Close();
+				this.cmdStream.Close();
 			}
 		}
 		
@@ -775,14 +780,15 @@ namespace MotionCapture
 				// Clears the button flag and converts to 0-based; address 0 would wrap around to
 				// 255.
 				addr =  (byte)((bn_data.addr & ~BUTTON_FLAG) - 1);	// get the sensor addr.
-				format = (byte)(bn_data.format >> 4);  // 4 bit per format description.
+				format = (byte)(bn_data.format & 0x0F);  // low 4 bits: format, high 4 bits: word count.
 				
 			
 				switch(format)
 				{
-					// A no-data record leaves numBytes and point unchanged, so a packet made only
-					// of no-data records keeps looping.
+					// A no-data record is the address, the format and the buttons.
 					case BN_NODATA: // NO DATA
+						numBytes -= (ushort)recordsize;
+						point += recordsize;
 						break;
 				case BN_POSANG: 
 					
@@ -868,7 +874,7 @@ namespace MotionCapture
 
 		/// <summary>
 		/// Reads the header in full first, then exactly numBytes of payload. The wait flag has no
-		/// effect here. A Read that returns 0 when the connection closes would loop forever.
+		/// effect here. A Read that returns 0, the connection closed, fails as GET_RESPONSE.
 		/// </summary>
 		private void  get_response(BinaryReader cmdReader, bool  wait)
 		{
@@ -888,6 +894,8 @@ namespace MotionCapture
 					Console.WriteLine("In get_response: " + e);
 					throw new MotionCaptureException(ErrorID.GET_RESPONSE);
 				}
+				if (temp == 0)
+					throw new MotionCaptureException(ErrorID.GET_RESPONSE);
 				readin += temp;
 				read+=temp;
 			}
@@ -904,6 +912,8 @@ namespace MotionCapture
 					while (readin < toread)
 					{
 						temp = cmdReader.Read(inbuf,read,(toread-readin));
+						if (temp == 0)
+							throw new MotionCaptureException(ErrorID.GET_RESPONSE);
 						readin += temp;
 						read+=temp;
 					}

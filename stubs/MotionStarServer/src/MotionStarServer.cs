@@ -18,7 +18,7 @@ namespace MotionStarServer
         const byte RSP_WAKE_UP = 0x14, RSP_SHUT_DOWN = 0x15, RSP_GET_STATUS = 0xc9, RSP_SEND_SETUP = 0xca;
         const byte RSP_STOP_DATA = 0xcd, DATA_PACKET = 0xd2, RSP_UNKNOWN = 0x32;
         const byte SENSOR = 2;
-        const byte POSITION_ANGLE = 0x46; // format 4 in the high nibble, 6 words of data
+        const byte POSITION_ANGLE = 0x64; // 6 words of data in the high nibble, format 4 in the low
 
         /// <summary>
         /// Full scale of the positions; a count of 32767 stands for this many units.
@@ -27,6 +27,7 @@ namespace MotionStarServer
 
         private readonly TextReader poses;
         private float[] lastPose = new float[6];
+        private byte format = POSITION_ANGLE;
         private TcpListener listener;
 
         public MotionStarServer(TextReader poses)
@@ -82,7 +83,8 @@ namespace MotionStarServer
                 byte[] header;
                 while ((header = readBytes(ns, 16)) != null)
                 {
-                    if (readBytes(ns, (header[14] << 8) | header[15]) == null)
+                    byte[] body = readBytes(ns, (header[14] << 8) | header[15]);
+                    if (body == null)
                         break;
                     byte type = header[8];
                     byte xtype = header[9];
@@ -94,9 +96,12 @@ namespace MotionStarServer
                     else if (type == MSG_GET_STATUS)
                         reply(ns, RSP_GET_STATUS, sensorStatus(xtype));
                     else if (type == MSG_SEND_SETUP)
+                    {
+                        format = body[6];
                         reply(ns, RSP_SEND_SETUP, new byte[0]);
+                    }
                     else if (type == MSG_SINGLE_SHOT)
-                        reply(ns, DATA_PACKET, record(nextPose()));
+                        reply(ns, DATA_PACKET, record(nextPose(), format));
                     else if (type == MSG_STOP_DATA)
                         reply(ns, RSP_STOP_DATA, new byte[0]);
                     else if (type == MSG_SHUT_DOWN)
@@ -160,15 +165,16 @@ namespace MotionStarServer
         }
 
         /// <summary>
-        /// One position/angle record: address, format, six big-endian counts, two button bytes.
+        /// One record in the format the setup chose: address, format, as many big-endian counts as
+        /// its high nibble says (six for position/angle, none for no data), two button bytes.
         /// Positions count in steps of SCALING / 32767, angles in steps of 180 / 32767 degrees.
         /// </summary>
-        private static byte[] record(float[] pose)
+        private static byte[] record(float[] pose, byte format)
         {
-            byte[] data = new byte[16];
+            byte[] data = new byte[2 + 2 * (format >> 4) + 2];
             data[0] = SENSOR;
-            data[1] = POSITION_ANGLE;
-            for (int i = 0; i < 6; i++)
+            data[1] = format;
+            for (int i = 0; i < (format >> 4) && i < 6; i++)
             {
                 float scale = i < 3 ? SCALING : 180f;
                 double counts = Math.Round(pose[i] / scale * 32767.0);
