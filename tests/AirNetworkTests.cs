@@ -30,6 +30,8 @@ namespace Tests
             Assert.Equal("test.type", m.type);
             Assert.Equal("hello", m.content);
             Assert.Equal("poster_a", m.from);
+            Assert.True(poster.plug.postMessage("WB1", new Message("poster_a", "WB1", "test.type", "<cast>Grüße 日本</cast>", "xml"), ""));
+            Assert.Equal("Grüße 日本", ((RawXML)listener.next().obj).xml.InnerText);
             Thread.Sleep(300);
             Assert.Empty(listener.received);
             listener.plug.destroy();
@@ -88,6 +90,11 @@ namespace Tests
             air.server.post(new Message("console", "WB1", "input.shape.fingers", "Victory", "English"));
             air.server.post(new Message("console", "WB1", "input.shape.fingers", "Pointing", "English"));
             Assert.Equal("POINTING[1,0]", fusion.next().content);
+            plug.removeAllTriggers();
+            air.server.post(new Message("console", "WB1", "input.shape.fingers", "FiveUps", "English"));
+            air.server.post(new Message("console", "WB1", "input.position.wrist", "UNKNOWN[1,0]", "English"));
+            Message none;
+            Assert.False(fusion.received.TryTake(out none, 500), "a removed trigger still delivered");
             plug.Close();
             fusion.plug.destroy();
         }

@@ -28,7 +28,12 @@ namespace Tests
             Assert.Equal("xml", back.language);
             RawXML raw = Assert.IsType<RawXML>(back.obj);
             Assert.Equal("cast", raw.xml.Name);
-            Assert.Equal("<phrase>Hi</phrase>", raw.toXML());
+            Assert.Equal("<cast><phrase>Hi</phrase></cast>", raw.toXML());
+            Assert.Equal("cast", ((RawXML)new Message(back.toXML()).obj).xml.Name);
+
+            back = new Message(new Message("a", "WB1", "t", "plain words", "xml").toXML());
+            Assert.Null(back.obj);
+            Assert.Equal("plain words", back.content.Trim());
         }
     }
 
@@ -52,6 +57,7 @@ namespace Tests
 
             string noTrigger = "<objectdictionary><object name=\"A\"><a x=\"1\"/></object><object name=\"B\"><b/></object><object name=\"C\"><c/></object></objectdictionary>";
             Assert.Null(MessageProcessor.getTriggerMessage(new Message(new Message("a", "b", "x", noTrigger, "xml").toXML())));
+            Assert.Null(MessageProcessor.getTriggerMessage(new Message(new Message("a", "b", "x", "<cast/>", "xml").toXML())));
         }
     }
 

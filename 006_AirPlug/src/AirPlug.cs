@@ -109,7 +109,7 @@ namespace AirPlug
 	    {
 	        if ( triggers.getCount() == 0 )
 	        {
-	            return true;   // no triggers to send. 
+	            return overwriteRegistration("<triggers>\n</triggers>\n");   // an empty list ends the registration.
 	        }
 	        
 	        string mstr = "";

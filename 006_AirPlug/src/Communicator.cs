@@ -82,6 +82,7 @@ namespace AirPlug
 					client = new TcpClient(cnsLocation.addr, cnsLocation.port );
 					NetworkStream stream = client.GetStream();
 					cnsCon = new NetworkConnection(cnsLocation.addr, cnsLocation.port, new NetMessageProtocol());
+					client.Close();
 				} catch(Exception) {
 					return false;
 				}
@@ -287,7 +288,7 @@ namespace AirPlug
 			
 			
 			
-			cnsCache.Add(name, ret);
+			cnsCache[name] = ret;
 
 		    return ret;
 		}

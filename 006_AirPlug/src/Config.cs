@@ -15,14 +15,14 @@ namespace AirPlug
         public int CNS_PORT=10000;
         public Config(string filename)
         {
-            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             XmlDocument doc = new XmlDocument();
             // With no resolver, external entities and DTDs are not fetched while loading.
             doc.XmlResolver = null;
-            doc.Load(fs);
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
+                doc.Load(fs);
 
             // The first CNS and WhiteBoard elements are required; if one is missing, the lookup
-            // throws and the stream is left open.
+            // throws.
             XmlElement cns = (XmlElement)doc.GetElementsByTagName("CNS")[0];
             CNS_NAME = ((XmlElement)cns.GetElementsByTagName("Name")[0]).InnerText;
             CNS_ADDRESS = ((XmlElement)cns.GetElementsByTagName("Address")[0]).InnerText;
@@ -30,7 +30,6 @@ namespace AirPlug
 
             XmlElement whiteboard = (XmlElement)doc.GetElementsByTagName("WhiteBoard")[0];
             WHITE_BOARD = whiteboard.GetAttribute("Name");
-            fs.Close();
         }
     }
 }

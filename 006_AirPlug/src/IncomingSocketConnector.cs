@@ -15,7 +15,7 @@ namespace AirPlug
 		private MessageReceiver messageReceiver;
 		private NetMessageProtocol netProtocol;
 		private TcpListener listener;
-		private ArrayList connectionList = new ArrayList();
+		private ArrayList connectionList = ArrayList.Synchronized(new ArrayList());
 		private bool shouldBeRunning = true;
 		
 		private Thread workingThread; 
@@ -53,8 +53,9 @@ namespace AirPlug
 		/// </summary>
 		public void destroy()
 		{
-		    for(int i = 0;i<connectionList.Count;i++) {
-		    	NetworkConnection nc = (NetworkConnection)connectionList[i];
+		    object[] connections = connectionList.ToArray();
+		    for(int i = 0;i<connections.Length;i++) {
+		    	NetworkConnection nc = (NetworkConnection)connections[i];
 				nc.destroy();
 		    }
 		    connectionList.Clear();

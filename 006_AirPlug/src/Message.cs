@@ -206,11 +206,11 @@ namespace AirPlug
 					language = node.GetAttribute("language");
 					if(language.Equals("xml")){
 						XmlNodeList children = node.ChildNodes;
-						if(children != null && children.Count >0){
+						if(children != null && children.Count >0 && children[0] is XmlElement){
 							XmlElement subNode = (XmlElement) children[0];
 							obj = BaseObject.createFromXml(subNode);
 							if(obj == null){
-								content = subNode.ToString();
+								content = subNode.OuterXml;
 							}
 						}else{
 							content = node.InnerText;

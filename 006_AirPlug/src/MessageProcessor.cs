@@ -11,9 +11,8 @@ namespace AirPlug
         public static Message getTriggerMessage(Message msg)
     {
 
-            // The message payload is expected to be an ObjectDictionary; a payload of another type
-            // makes this cast throw.
-            ObjectDictionary dict = (ObjectDictionary)msg.obj;
+            // A payload that is not an ObjectDictionary is not a trigger wrapper.
+            ObjectDictionary dict = msg.obj as ObjectDictionary;
             if (dict == null)
             {
                 return null;

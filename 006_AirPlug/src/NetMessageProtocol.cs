@@ -62,17 +62,17 @@ namespace AirPlug
 				if(msglen < 0)
 					return null;
 				
-				StringBuilder received = new StringBuilder();
-				char[] chunk = new char[Math.Min(msglen, 8192)];
+				MemoryStream received = new MemoryStream();
+				byte[] chunk = new byte[Math.Min(msglen, 8192)];
 				int remaining = msglen;
 				while(remaining > 0) {
 					int read = inStream.Read(chunk, 0, Math.Min(chunk.Length, remaining));
 					if(read <= 0)
 						break;
-					received.Append(chunk, 0, read);
+					received.Write(chunk, 0, read);
 					remaining -= read;
 				}
-				string messageStr = received.ToString();
+				string messageStr = Encoding.UTF8.GetString(received.ToArray());
 			
 				Message m = new Message(messageStr);
 				if ( AirPlug.DEBUG )
@@ -96,7 +96,8 @@ namespace AirPlug
 		/// <returns></returns>
 		public byte[] getMessageAndHeaderBytes(string messageXml, string headline, int  extraspace) {
 			
-			byte[] data = new byte[   12 + messageXml.Length + extraspace];
+			byte[] body = Encoding.UTF8.GetBytes(messageXml);
+			byte[] data = new byte[   12 + body.Length + extraspace];
 
 		    // put the headline in
 			char[] headlineChars = headline.ToCharArray();
@@ -107,15 +108,13 @@ namespace AirPlug
 			data[7] = ((byte) 0 );
 			
 			// put the xml length in
-			byte[] xmllenbytes = Utils.int2bytes(messageXml.Length);
+			byte[] xmllenbytes = Utils.int2bytes(body.Length);
 		    for(i=0;i<4;i++)
 		        data[i+8] = xmllenbytes[i];
 		    
 		    // attach message contents
 		    
-		    char[] messageChars = messageXml.ToCharArray();
-		    for(int j = 0; j < messageChars.Length; j++)
-		        data[j + 12] = (byte) messageChars[j];
+		    Array.Copy(body, 0, data, 12, body.Length);
 		    
 		    return data;
 		}

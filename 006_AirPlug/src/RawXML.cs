@@ -17,7 +17,7 @@ namespace AirPlug
 	    
 	    public override string toXML()
 	    {
-	        return xml.InnerXml;
+	        return xml.OuterXml;
 	    }
 	    
 	    public override String ToString()

@@ -95,7 +95,7 @@ namespace AirPlugUtility
         }
 
         /// <summary>
-        /// The returned id is also kept in triggers, so removeAllTriggers can clear the list later.
+        /// The returned id is also kept in triggers, so removeAllTriggers can remove them later.
         /// </summary>
         public string addTrigger(string whiteboard, string type, bool allowSelfTriggering)
         {
@@ -111,6 +111,7 @@ namespace AirPlugUtility
             // would throw.
             foreach(string mid in triggers.ToArray())
             {
+                plug.removeTrigger(mid);
                 triggers.Remove(mid);
             }
         }

@@ -299,7 +299,7 @@ namespace AirServer
             byte[] body = readBytes(ns, Utils.bytes2int(length));
             if (body == null)
                 return false;
-            xml = Encoding.GetEncoding(28591).GetString(body);
+            xml = Encoding.UTF8.GetString(body);
             return true;
         }
 
