@@ -20,10 +20,10 @@ namespace Tests
         [Fact]
         public void GloveReadingsArePostedAsGesturesAndThresholdsEditedAndSaved()
         {
-            File.WriteAllText("calibrationDataGlove.txt", "100,100\n100,100\n100,100\n100,100\n100,100");
+            File.WriteAllText("calibrationDataGlove.txt", "100,100\n50,100\n100,100\n100,100\n100,100");
             Listener fingers = new Listener("fingers_listener", "input.shape.fingers");
             TextReader stdin = Console.In;
-            Console.SetIn(new StringReader(reply(50, 60, 70, 80, 90) + "\n" + reply(200, 60, 70, 200, 200) + "\n"
+            Console.SetIn(new StringReader(reply(50, 40, 70, 80, 90) + "\n" + reply(200, 40, 70, 200, 200) + "\n"
                 + reply(200, 60, 200, 200, 200) + "\n"));
             Form form = null;
             Thread ui = new Thread(() => { form = new FistStateDetector.FistStateDetector(); Application.Run(form); });
@@ -33,17 +33,17 @@ namespace Tests
             {
                 Assert.Equal("FiveUps", fingers.next().content);
                 Assert.Equal("Victory", fingers.next().content);
-                Assert.Equal("Pointing", fingers.next().content);
+                // 60 lies between the second finger's loaded thresholds, 50 and 100.
+                Assert.Equal("Unknown", fingers.next().content);
                 form.Invoke((MethodInvoker)delegate
                 {
-                    Assert.Equal("Pointing", form.Controls["display"].Text);
+                    Assert.Equal("Unknown", form.Controls["display"].Text);
                     Assert.True(form.Controls["LU2"].Visible);
                     Assert.False(form.Controls["LU3"].Visible);
-                    form.Controls["U2"].Text = "50";
+                    form.Controls["U2"].Text = "55";
+                    ((Button)form.Controls["button1"]).PerformClick();
                 });
-                Assert.Equal("Unknown", fingers.next().content);
-                form.Invoke((MethodInvoker)delegate { ((Button)form.Controls["button1"]).PerformClick(); });
-                Assert.Equal("100,100\n50,50\n100,100\n100,100\n100,100", File.ReadAllText("calibrationDataGlove.txt"));
+                Assert.Equal("100,100\n50,55\n100,100\n100,100\n100,100", File.ReadAllText("calibrationDataGlove.txt"));
             }
             finally
             {

@@ -21,7 +21,7 @@ namespace FistStateDetector
     }
 
     /// <summary>
-    /// When both thresholds are equal, as the text boxes set them, there is no Unknown band. For
+    /// When both thresholds are equal there is no Unknown band. For
     /// example 120,120 gives Open at 120 and Closed at 121.
     /// </summary>
     class FingerDefinition

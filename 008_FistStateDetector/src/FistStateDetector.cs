@@ -31,8 +31,8 @@ namespace FistStateDetector
            DataReader reader = new DataReader();
            handDefinition = reader.getPointsFromDisk();
 
-           // Setting a box's Text fires TextChanged, and setHandDefinitionValue copies that value
-           // into both thresholds. A loaded down,upper pair therefore ends up as upper,upper.
+           // Setting a box's Text fires TextChanged, and setHandDefinitionValue stores that value
+           // as the upper threshold again; the loaded down threshold stays.
            FingerDefinition tmp = handDefinition.getFinger(FingerType.First);
            U1.Text = tmp.upperThreshold.ToString();
 
@@ -192,7 +192,6 @@ namespace FistStateDetector
                       if (!int.TryParse(box.Text, out value))
                           return;
 
-                      tmp.downThreshold = value;
                       tmp.upperThreshold = value;
 
                       handDefinition.addFinger(tmp.fingerType, tmp);

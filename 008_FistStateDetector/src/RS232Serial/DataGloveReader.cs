@@ -59,6 +59,7 @@ namespace RS232Serial
             catch (Exception er)
             {
                 Console.Out.WriteLine(er.Message);
+                com.Close();
                 return false;
             }
             return true;
@@ -106,6 +107,7 @@ namespace RS232Serial
              com.ClearInputBuffer();
              com.Close();
              com = null;
+             dataGlove = null;
         }
     }
 }
