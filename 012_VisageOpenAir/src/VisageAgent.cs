@@ -30,9 +30,9 @@ namespace VisageOpenAir
 
         /// <summary>
         /// Filled by the message callback and drained by getNextOperation, possibly from different
-        /// threads, with no locking around either.
+        /// threads, so the queue is a synchronized one.
         /// </summary>
-        private System.Collections.Queue operations = new System.Collections.Queue();
+        private System.Collections.Queue operations = System.Collections.Queue.Synchronized(new System.Collections.Queue());
         private PointingState state = PointingState.idle;
         private AirPlug.AirPlug plug = null;
         [STAThread()]
