@@ -66,6 +66,8 @@ namespace QuataDor
                 {
                     // Detaches only the first helper holding an equal delegate. Duplicates need
                     // one remove each, and an unknown value changes nothing.
+                    if (null == this.m_aEventSinkHelpers)
+                        return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int index = 0; index < count; index++)
                     {
@@ -125,6 +127,8 @@ namespace QuataDor
                 Monitor.Enter(this);
                 try
                 {
+                    if (null == this.m_aEventSinkHelpers)
+                        return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int index = 0; index < count; index++)
                     {

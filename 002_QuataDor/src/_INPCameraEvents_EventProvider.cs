@@ -68,6 +68,8 @@ namespace QuataDor
                 {
                     // Only the first helper whose delegate equals value is removed. A handler
                     // added twice needs two removes. A value not in the list changes nothing.
+                    if (null == this.m_aEventSinkHelpers)
+                        return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int index = 0; index < count; index++)
                     {
@@ -127,6 +129,8 @@ namespace QuataDor
                 Monitor.Enter(this);
                 try
                 {
+                    if (null == this.m_aEventSinkHelpers)
+                        return;
                     int count = this.m_aEventSinkHelpers.Count;
                     for (int index = 0; index < count; index++)
                     {
