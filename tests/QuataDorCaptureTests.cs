@@ -163,6 +163,20 @@ namespace Tests
             return detected;
         }
 
+        /// <summary>
+        /// Glides a hand from turn to turn, each stroke over its number of frames; true when any
+        /// frame saw a wave.
+        /// </summary>
+        static bool glide(int[] frames, params int[] turns)
+        {
+            WaivingDetector d = new WaivingDetector();
+            bool detected = d.detectWaiving(turns[0]);
+            for (int s = 1; s < turns.Length; s++)
+                for (int f = 1; f <= frames[s - 1]; f++)
+                    detected |= d.detectWaiving(turns[s - 1] + (turns[s] - turns[s - 1]) * f / frames[s - 1]);
+            return detected;
+        }
+
         [Fact]
         public void RegularWaveIsDetectedShortOrUnevenIsNot()
         {
@@ -171,6 +185,10 @@ namespace Tests
             Assert.True(sweep(20, 100, 200, 100, 200, 100));
             Assert.False(sweep(2, 100, 110, 100, 110, 100, 110, 100, 110));
             Assert.False(sweep(20, 100, 300, 260, 300, 100, 140, 100, 300));
+            // A hand moving one way with a pause every third frame does not wave.
+            Assert.False(glide(new int[] { 2, 1, 2, 1, 2, 1, 2 }, 100, 140, 140, 180, 180, 220, 220, 260));
+            // Speeds of 1.9 and 2.5 pixels a frame are alike, though not once cut to whole pixels.
+            Assert.True(glide(new int[] { 50, 40, 40, 40 }, 100, 195, 95, 195, 95));
         }
 
         [Fact]
@@ -228,6 +246,7 @@ namespace Tests
             Assert.Equal(new PointF[] { new PointF(104, 50) }, joints);
             Assert.Equal(new PointF[] { new PointF(200, 60) }, finder.getJoints(NPCameraFrame.parse("10 10 200 60")));
             Assert.Equal(new PointF[] { new PointF(200, 60) }, finder.getJoints(NPCameraFrame.parse("")));
+            Assert.Equal(new PointF[] { new PointF(200, 60) }, finder.getJoints(NPCameraFrame.parse("10 10")));
         }
     }
 }

@@ -76,10 +76,10 @@ namespace QuataDorCapture
             g.Clear(Color.Black);
             // Dots start at the stored point rather than being centred on it, so each dot sits
             // down and to the right of the measured position.
-            g.FillEllipse(new SolidBrush(Color.Blue),this.board.upperLeftRec.X, this.board.upperLeftRec.Y,10,10);
-            g.FillEllipse(new SolidBrush(Color.Yellow), this.board.upperRightRec.X, this.board.upperRightRec.Y, 10, 10);
-            g.FillEllipse(new SolidBrush(Color.Green), this.board.downLeftRec.X, this.board.downLeftRec.Y, 10, 10);
-            g.FillEllipse(new SolidBrush(Color.Red), this.board.downRightRec.X, this.board.downRightRec.Y, 10, 10);
+            using (SolidBrush brush = new SolidBrush(Color.Blue)) g.FillEllipse(brush,this.board.upperLeftRec.X, this.board.upperLeftRec.Y,10,10);
+            using (SolidBrush brush = new SolidBrush(Color.Yellow)) g.FillEllipse(brush, this.board.upperRightRec.X, this.board.upperRightRec.Y, 10, 10);
+            using (SolidBrush brush = new SolidBrush(Color.Green)) g.FillEllipse(brush, this.board.downLeftRec.X, this.board.downLeftRec.Y, 10, 10);
+            using (SolidBrush brush = new SolidBrush(Color.Red)) g.FillEllipse(brush, this.board.downRightRec.X, this.board.downRightRec.Y, 10, 10);
             g.Dispose();
         }
 

@@ -345,10 +345,10 @@ namespace QuataDorCapture
                 // in one space.
                 int x = 350-  (int)joints[i].X;
                 int y = (int)joints[i].Y;
-                // Both detectors are fed for every joint, so with several markers their points
-                // arrive interleaved.
-                bool waving = waivingDetector.detectWaiving(x);
-                bool holding = handStableDetector.detectHolding(x, y);
+                // Only the first joint feeds the detectors and the wrist message, so with several
+                // markers their points do not arrive interleaved.
+                bool waving = i == 0 && waivingDetector.detectWaiving(x);
+                bool holding = i == 0 && handStableDetector.detectHolding(x, y);
 
                 int textX = x + 10;
                 int textY = y - 10;
@@ -367,7 +367,7 @@ namespace QuataDorCapture
                     graph.FillEllipse(brush, x - 5, y - 5, 10, 10);
                 // The rectangle width comes from the two upper corners and its height from the
                 // left-hand corners; the lower-right corner is not used.
-                graph.DrawRectangle(new Pen(new SolidBrush(Color.Red)), new Rectangle(board.upperLeft.X, board.upperLeft.Y, board.upperRight.X - board.upperLeft.X, board.downLeft.Y - board.upperLeft.Y));
+                using (Pen pen = new Pen(Color.Red)) graph.DrawRectangle(pen, new Rectangle(board.upperLeft.X, board.upperLeft.Y, board.upperRight.X - board.upperLeft.X, board.downLeft.Y - board.upperLeft.Y));
                 Point calibratedJoint = board.calibratePoints(x, y);
                 if (calibratedJoint.X >= 0 && calibratedJoint.X <= 350 && calibratedJoint.Y >= 0 && calibratedJoint.Y <= 290)
                     graphCalibrated.FillEllipse(brush, calibratedJoint.X - 5, calibratedJoint.Y - 5, 10, 10);
@@ -399,7 +399,7 @@ namespace QuataDorCapture
                 
                 // A message is sent only when it differs from the last one, so a steady state is
                 // not resent every frame.
-                if(this.lastMessageToInputManager != messageToManager)
+                if(i == 0 && this.lastMessageToInputManager != messageToManager)
                 {
                     this.lastMessageToInputManager = messageToManager;
                     this.displayLabel.Text = messageToManager;
@@ -408,6 +408,7 @@ namespace QuataDorCapture
             }
             brushText.Dispose();
             brush.Dispose();
+            font.Dispose();
             graph.Dispose();
             graphCalibrated.Dispose();
             brushCalibrated.Dispose();
@@ -420,6 +421,7 @@ namespace QuataDorCapture
         /// <param name="cameraOne">the camera to read the frame from</param>
         private void FrameArrivesCameraOne(NPCamera cameraOne)
         {
+            NPCameraFrame frame = null;
             try { 
                 CalibrationBoard board = CalibrationBoard.getCalibrationBoard();
                 // Only every fourth frame is processed, about 30 per second at 120 fps, but every
@@ -428,7 +430,7 @@ namespace QuataDorCapture
                 if (cameraOne != null)
                 {
                     // Get Frame
-                    NPCameraFrame frame = cameraOne.GetFrame(0);
+                    frame = cameraOne.GetFrame(0);
                     if (frame == null)
                         return;
                     if (currentFrame % 4 == 0)
@@ -466,8 +468,10 @@ namespace QuataDorCapture
             catch (Exception e)
             {
                 // Exceptions from this method or from any handler are logged and that frame is
-                // dropped.
+                // dropped and freed.
                 Console.WriteLine("Exception: " + e + " " + e.StackTrace);
+                if (frame != null)
+                    frame.Free();
             }
            
         }
@@ -516,13 +520,15 @@ namespace QuataDorCapture
             // Stops a run already in progress so only one timer drives the state.
             if (this.timer != null)
                 this.timer.Stop();
+            if (this.calibrationState != null)
+                this.jointsCalculated -= new JointsCalculated(this.calibrationState.setCurrentPoint);
             this.calibrationState = new CalibrationState();
             this.jointsCalculated += new JointsCalculated(this.calibrationState.setCurrentPoint);
             this.timer = new Timer();
             // Each calibration state lasts 3 seconds.
             this.timer.Interval = 3000;  
-            this.CalibrationLabel.Text = this.calibrationState.currentStateMessage;
             this.calibrationState.changeState();
+            this.CalibrationLabel.Text = this.calibrationState.currentStateMessage;
             this.communicator.sendMessage("CALIBRATION[" + this.calibrationState.currentStateMessage + "]", "input.position.wrist.calibration.status");
             // This is a Windows Forms timer, so Tick runs on the UI thread and can update the
             // label directly.

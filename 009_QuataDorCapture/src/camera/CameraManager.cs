@@ -80,11 +80,17 @@ namespace QuataDorCapture.camera
          */
         internal void closeCameras()
         {
-            // Both cameras are stopped, but neither is closed here.
+            // Both cameras are stopped and closed.
             if (cameraOne != null)
+            {
                 cameraOne.Stop();
+                cameraOne.Close();
+            }
             if (cameraTwo != null)
+            {
                 cameraTwo.Stop();
+                cameraTwo.Close();
+            }
             cameraOne = null;
             cameraTwo = null;
             cameras = null;

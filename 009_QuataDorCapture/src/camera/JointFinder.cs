@@ -108,6 +108,7 @@ namespace QuataDorCapture.camera
 
                     //take the first point that is not stable
                     PointF[] newJoints = new PointF[1];
+                    bool found = false;
                     
                     for (int i = 0; i < frame.Count; i++)
                     {
@@ -121,12 +122,16 @@ namespace QuataDorCapture.camera
                         else
                         {
                             newJoints[0] = point;
+                            found = true;
                             break;
                         }
                         
                     }
 
-                    
+                    // A frame of stable points only has no moving marker: the previous joints stay.
+                    if (!found)
+                        return joints;
+
                     //We will divide x,y in n areas using the points
                     ArrayList[] area = new ArrayList[markerNumbers];
                     for (int i = 0; i < area.Length; i++)

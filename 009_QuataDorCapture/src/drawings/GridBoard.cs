@@ -81,8 +81,10 @@ namespace QuataDorCapture.drawings
             int windowHeightPerQuad = this.height / rows;
             int windowWidthPerQuad = this.width / cols;
 
-            int currentQuadY = calibratedPoint.Y / windowHeightPerQuad;
-            int currentQuadX = calibratedPoint.X / windowWidthPerQuad;
+            // The rounded-down quadrant size leaves a strip at the far edges, counted in the last row
+            // and column.
+            int currentQuadY = Math.Min(calibratedPoint.Y / windowHeightPerQuad, rows - 1);
+            int currentQuadX = Math.Min(calibratedPoint.X / windowWidthPerQuad, cols - 1);
 
             return (currentQuadY.ToString() + "," + currentQuadX.ToString());
         }

@@ -54,7 +54,7 @@ namespace QuataDorCapture.waiving
             currentFrameCounter = 0;
             //Add newest position and remove the oldest position from buffer
 
-            if (sizeOfHandPositionsBuffer < handPositionsBuffer.Count) 
+            if (sizeOfHandPositionsBuffer <= handPositionsBuffer.Count) 
             {
                 handPositionsBuffer.RemoveAt(0);
             }

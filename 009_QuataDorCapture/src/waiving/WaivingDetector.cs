@@ -71,6 +71,10 @@ namespace QuataDorCapture.waiving
 
             currentFrames++;
 
+            // A frame without movement is a pause within the stroke, not a change of direction.
+            if (currentGradient == 0)
+                return waivingDetected;
+
             
             //found change in direction
             if (lastGradient * currentGradient <= 0)
@@ -139,7 +143,7 @@ namespace QuataDorCapture.waiving
             if (firstPeriod.framesInSameMotion == 0) return false;
 
             //Distance per frame
-            float firstDistancePerFrame = Math.Abs(firstPeriod.pointOfFinishingMotion - firstPeriod.pointOfStartMotion) / firstPeriod.framesInSameMotion;
+            float firstDistancePerFrame = (float)Math.Abs(firstPeriod.pointOfFinishingMotion - firstPeriod.pointOfStartMotion) / firstPeriod.framesInSameMotion;
 
             //Variance for gradient
             float varianceForGradient = firstDistancePerFrame * gradientVarianceInPercentage;
@@ -159,8 +163,8 @@ namespace QuataDorCapture.waiving
             for (int i = 1; i < waivingPeriods.Count; i++)
             {
                 WaivingPeriod currentPeriod = (WaivingPeriod)waivingPeriods[i];
-                // A later stroke with 0 frames would make this divide by zero.
-                float currentDistancePerFrame = Math.Abs(currentPeriod.pointOfFinishingMotion - currentPeriod.pointOfStartMotion) / currentPeriod.framesInSameMotion;
+                // A later stroke with 0 frames would give an infinite speed.
+                float currentDistancePerFrame = (float)Math.Abs(currentPeriod.pointOfFinishingMotion - currentPeriod.pointOfStartMotion) / currentPeriod.framesInSameMotion;
                 Console.WriteLine(currentPeriod.pointOfStartMotion + "," + currentPeriod.pointOfFinishingMotion);
                 if (Math.Abs(firstDistancePerFrame - currentDistancePerFrame) > varianceForGradient)
                 {
