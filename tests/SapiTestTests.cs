@@ -31,8 +31,12 @@ namespace Tests
             TextReader stdin = Console.In;
             SpokenLines microphone = new SpokenLines();
             Console.SetIn(microphone);
+            SpeechRecognition unreachable = new SpeechRecognition();
+            unreachable.CNS_ADDRESS = "127.0.0.1";
+            unreachable.CNS_PORT = 1;
+            Assert.False(unreachable.start());
             SpeechRecognition.SrObj = new SpeechRecognition();
-            SpeechRecognition.SrObj.start();
+            Assert.True(SpeechRecognition.SrObj.start());
             Thread ui = new Thread(() => { SpeechRecognition.mainForm = new MainForm(); Application.Run(SpeechRecognition.mainForm); });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();

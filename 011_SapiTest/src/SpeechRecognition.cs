@@ -83,7 +83,8 @@ namespace SapiTest
 		{
 			// SrObj must exist before MainForm is built, because the form's constructor copies it.
 			SrObj = new SpeechRecognition();
-			SrObj.start();
+			if (!SrObj.start())
+				return;
 
 			mainForm = new MainForm();
 			System.Windows.Forms.Application.Run(mainForm);
@@ -113,7 +114,7 @@ namespace SapiTest
 			}
 		}
 
-		public void start()
+		public bool start()
 		{
 			// すかいぷらぐ 初期化
 			plug = new AirPlug.AirPlug(MY_NAME, CNS_ADDRESS, CNS_PORT, this);
@@ -122,8 +123,10 @@ namespace SapiTest
 				Console.WriteLine("Fail to connect to CNS.");
 
 				System.Windows.Forms.Application.Exit();
+				return false;
 			}
 			Console.WriteLine("Plug initialized......");
+			return true;
 		}
 
 		public Message acceptMessage(Message message)
