@@ -42,6 +42,11 @@ namespace Tests
                 Assert.True(empty.Wait(5000), "the no-data record was parsed forever");
                 Assert.Empty(empty.Result.data);
                 mc.finalize();
+
+                mc = new MotionStar();
+                mc.initialize("127.0.0.1", Mode.UDP);
+                Assert.Single(mc.single_shot().data);
+                mc.finalize();
             }
             finally
             {

@@ -187,7 +187,7 @@ namespace MotionCapture
 		
 		private int nDevices;
 		private TcpClient server;
-		private NetworkStream cmdStream;
+		private Stream cmdStream;
 		
 		private BinaryWriter cmdWriter;
 		private BinaryReader resReader;
@@ -536,6 +536,57 @@ namespace MotionCapture
 			}
 		}
 
+		/// <summary>
+		/// A connected datagram socket as a stream: each write goes as one datagram, and reads take
+		/// from the last datagram received until it is used up.
+		/// </summary>
+		class DatagramStream : Stream
+		{
+			private Socket socket;
+			private byte[] datagram = new byte[0];
+			private int position = 0;
+
+			internal DatagramStream(Socket socket)
+			{
+				this.socket = socket;
+			}
+
+			public override int Read(byte[] buffer, int offset, int count)
+			{
+				if (position == datagram.Length)
+				{
+					byte[] received = new byte[65536];
+					datagram = new byte[socket.Receive(received)];
+					Array.Copy(received, datagram, datagram.Length);
+					position = 0;
+				}
+				int n = Math.Min(count, datagram.Length - position);
+				Array.Copy(datagram, position, buffer, offset, n);
+				position += n;
+				return n;
+			}
+
+			public override void Write(byte[] buffer, int offset, int count)
+			{
+				socket.Send(buffer, offset, count, SocketFlags.None);
+			}
+
+			public override void Close()
+			{
+				socket.Close();
+				base.Close();
+			}
+
+			public override bool CanRead { get { return true; } }
+			public override bool CanSeek { get { return false; } }
+			public override bool CanWrite { get { return true; } }
+			public override long Length { get { throw new NotSupportedException(); } }
+			public override long Position { get { throw new NotSupportedException(); } set { throw new NotSupportedException(); } }
+			public override void Flush() { }
+			public override long Seek(long offset, SeekOrigin origin) { throw new NotSupportedException(); }
+			public override void SetLength(long value) { throw new NotSupportedException(); }
+		}
+
 		#region Main Functions
 
 		public MotionStar()
@@ -579,11 +630,11 @@ namespace MotionCapture
 				}
 				else if (this.mode == Mode.UDP)
 				{
-					Socket s = new Socket(AddressFamily.InterNetwork,SocketType.Unknown,ProtocolType.Udp);
+					Socket s = new Socket(AddressFamily.InterNetwork,SocketType.Dgram,ProtocolType.Udp);
 					IPEndPoint iep;
 					iep = new IPEndPoint(Dns.GetHostByAddress(ip_address).AddressList[0],UDP_PORT);
 					s.Connect(iep);
-					this.cmdStream = new NetworkStream(s);
+					this.cmdStream = new DatagramStream(s);
 				}
 
 				this.cmdWriter= new BinaryWriter(this.cmdStream);

@@ -1,5 +1,5 @@
-// Stand-in for the MotionStar tracker: answers on 127.0.0.1:6000 what 003's MotionStar sends
-// (wake-up, statuses, setup, single shot, stop, shutdown). One sensor, at address 2; each single
+// Stand-in for the MotionStar tracker: answers on 127.0.0.1, TCP port 6000 and UDP port 5000, what
+// 003's MotionStar sends (wake-up, statuses, setup, single shot, stop, shutdown). One sensor, at address 2; each single
 // shot takes the next pose "x y z azimuth elevation roll" from its input, and repeats the last
 // one once the input has ended.
 using System;
@@ -12,7 +12,7 @@ namespace MotionStarServer
 {
     public class MotionStarServer
     {
-        public const int PORT = 6000;
+        public const int PORT = 6000, UDP_PORT = 5000;
         const byte MSG_WAKE_UP = 0x0a, MSG_SHUT_DOWN = 0x0b, MSG_GET_STATUS = 0x65, MSG_SEND_SETUP = 0x66;
         const byte MSG_SINGLE_SHOT = 0x67, MSG_STOP_DATA = 0x69;
         const byte RSP_WAKE_UP = 0x14, RSP_SHUT_DOWN = 0x15, RSP_GET_STATUS = 0xc9, RSP_SEND_SETUP = 0xca;
@@ -29,6 +29,7 @@ namespace MotionStarServer
         private float[] lastPose = new float[6];
         private byte format = POSITION_ANGLE;
         private TcpListener listener;
+        private UdpClient udp;
 
         public MotionStarServer(TextReader poses)
         {
@@ -50,11 +51,16 @@ namespace MotionStarServer
             Thread t = new Thread(acceptLoop);
             t.IsBackground = true;
             t.Start();
+            udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, UDP_PORT));
+            Thread u = new Thread(serveDatagrams);
+            u.IsBackground = true;
+            u.Start();
         }
 
         public void stop()
         {
             listener.Stop();
+            udp.Close();
         }
 
         private void acceptLoop()
@@ -86,28 +92,8 @@ namespace MotionStarServer
                     byte[] body = readBytes(ns, (header[14] << 8) | header[15]);
                     if (body == null)
                         break;
-                    byte type = header[8];
-                    byte xtype = header[9];
-                    Console.WriteLine("command 0x" + type.ToString("x2") + " " + xtype);
-                    if (type == MSG_WAKE_UP)
-                        reply(ns, RSP_WAKE_UP, new byte[0]);
-                    else if (type == MSG_GET_STATUS && xtype == 0)
-                        reply(ns, RSP_GET_STATUS, systemStatus());
-                    else if (type == MSG_GET_STATUS)
-                        reply(ns, RSP_GET_STATUS, sensorStatus(xtype));
-                    else if (type == MSG_SEND_SETUP)
-                    {
-                        format = body[6];
-                        reply(ns, RSP_SEND_SETUP, new byte[0]);
-                    }
-                    else if (type == MSG_SINGLE_SHOT)
-                        reply(ns, DATA_PACKET, record(nextPose(), format));
-                    else if (type == MSG_STOP_DATA)
-                        reply(ns, RSP_STOP_DATA, new byte[0]);
-                    else if (type == MSG_SHUT_DOWN)
-                        reply(ns, RSP_SHUT_DOWN, new byte[0]);
-                    else
-                        reply(ns, RSP_UNKNOWN, new byte[0]);
+                    byte[] packet = answer(header, body);
+                    ns.Write(packet, 0, packet.Length);
                 }
             }
             catch (IOException)
@@ -115,6 +101,56 @@ namespace MotionStarServer
                 // the client went away
             }
             client.Close();
+        }
+
+        /// <summary>
+        /// Each datagram is one command, header and data, answered with one datagram.
+        /// </summary>
+        private void serveDatagrams()
+        {
+            try
+            {
+                while (true)
+                {
+                    IPEndPoint from = null;
+                    byte[] datagram = udp.Receive(ref from);
+                    byte[] header = new byte[16];
+                    Array.Copy(datagram, header, 16);
+                    byte[] body = new byte[datagram.Length - 16];
+                    Array.Copy(datagram, 16, body, 0, body.Length);
+                    byte[] packet = answer(header, body);
+                    udp.Send(packet, packet.Length, from);
+                }
+            }
+            catch (Exception)
+            {
+                // the stand-in was stopped
+            }
+        }
+
+        private byte[] answer(byte[] header, byte[] body)
+        {
+            byte type = header[8];
+            byte xtype = header[9];
+            Console.WriteLine("command 0x" + type.ToString("x2") + " " + xtype);
+            if (type == MSG_WAKE_UP)
+                return reply(RSP_WAKE_UP, new byte[0]);
+            if (type == MSG_GET_STATUS && xtype == 0)
+                return reply(RSP_GET_STATUS, systemStatus());
+            if (type == MSG_GET_STATUS)
+                return reply(RSP_GET_STATUS, sensorStatus(xtype));
+            if (type == MSG_SEND_SETUP)
+            {
+                format = body[6];
+                return reply(RSP_SEND_SETUP, new byte[0]);
+            }
+            if (type == MSG_SINGLE_SHOT)
+                return reply(DATA_PACKET, record(nextPose(), format));
+            if (type == MSG_STOP_DATA)
+                return reply(RSP_STOP_DATA, new byte[0]);
+            if (type == MSG_SHUT_DOWN)
+                return reply(RSP_SHUT_DOWN, new byte[0]);
+            return reply(RSP_UNKNOWN, new byte[0]);
         }
 
         /// <summary>
@@ -185,7 +221,7 @@ namespace MotionStarServer
             return data;
         }
 
-        private static void reply(NetworkStream ns, byte type, byte[] data)
+        private static byte[] reply(byte type, byte[] data)
         {
             byte[] packet = new byte[16 + data.Length];
             packet[8] = type;
@@ -193,7 +229,7 @@ namespace MotionStarServer
             packet[14] = (byte)(data.Length >> 8);
             packet[15] = (byte)data.Length;
             Array.Copy(data, 0, packet, 16, data.Length);
-            ns.Write(packet, 0, packet.Length);
+            return packet;
         }
 
         private static byte[] readBytes(NetworkStream ns, int count)
