@@ -80,33 +80,33 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int PreTranslateMessage(CWnd* _Atl, int _Msg);
+    public static extern int PreTranslateMessage(CWnd* _Wnd, int _Msg);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void DestroyCommandLineInfo(CCommandLineInfo* _Atl);
+    public static extern void DestroyCommandLineInfo(CCommandLineInfo* _Info);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int ParseCommandLine(CWinApp* _Example6, CCommandLineInfo* _Atl);
+    public static extern int ParseCommandLine(CWinApp* _Example6, CCommandLineInfo* _Info);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void ParseParam(CWinApp* _Example6, CCommandLineInfo* _Atl);
-
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SpecialName]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern CCommandLineInfo* ConstructCommandLineInfo(CCommandLineInfo* _Atl);
-
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern void AddDocTemplate(CWinApp* _Atl, CDocTemplate* _Template);
+    public static extern void ParseParam(CWinApp* _Example6, CCommandLineInfo* _Info);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [SuppressUnmanagedCodeSecurity]
-    public static extern CSingleDocTemplate* CSingleDocTemplate(CSingleDocTemplate* _Atl, uint _IDResource, CRuntimeClass* _DocClass, CRuntimeClass* _FrameClass, CRuntimeClass* _ViewClass);
+    public static extern CCommandLineInfo* ConstructCommandLineInfo(CCommandLineInfo* _Info);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern void AddDocTemplate(CWinApp* _App, CDocTemplate* _Template);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SpecialName]
+    [SuppressUnmanagedCodeSecurity]
+    public static extern CSingleDocTemplate* CSingleDocTemplate(CSingleDocTemplate* _Template, uint _IDResource, CRuntimeClass* _DocClass, CRuntimeClass* _FrameClass, CRuntimeClass* _ViewClass);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -379,23 +379,23 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int wglMakeCurrent(HDC__* _Param, HGLRC__* _Atl);
+    public static extern int wglMakeCurrent(HDC__* _Dc, HGLRC__* _Context);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SwapBuffers(HDC__* _Atl);
+    public static extern int SwapBuffers(HDC__* _Dc);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SetPixelFormat(HDC__* _Atl, int _Format, tagPIXELFORMATDESCRIPTOR* _Pfd);
+    public static extern int SetPixelFormat(HDC__* _Dc, int _Format, tagPIXELFORMATDESCRIPTOR* _Pfd);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int ChoosePixelFormat(HDC__* _Atl, tagPIXELFORMATDESCRIPTOR* _Pfd);
+    public static extern int ChoosePixelFormat(HDC__* _Dc, tagPIXELFORMATDESCRIPTOR* _Pfd);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int PreCreateWindow(CView* _Atl, tagCREATESTRUCTW* _Cs);
+    public static extern int PreCreateWindow(CView* _View, tagCREATESTRUCTW* _Cs);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -535,24 +535,24 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern HGLRC__* wglCreateContext(HDC__* _Param);
+    public static extern HGLRC__* wglCreateContext(HDC__* _Dc);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [SuppressUnmanagedCodeSecurity]
-    public static extern CClientDC* CClientDC(CClientDC* _Atl, CWnd* _Wnd);
+    public static extern CClientDC* CClientDC(CClientDC* _Dc, CWnd* _Wnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int MessageBoxW(CWnd* _Atl, ushort* _Text, ushort* _Caption, uint _Type);
+    public static extern int MessageBoxW(CWnd* _Wnd, ushort* _Text, ushort* _Caption, uint _Type);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int OnCreate(CView* _Atl, tagCREATESTRUCTW* _Cs);
+    public static extern int OnCreate(CView* _View, tagCREATESTRUCTW* _Cs);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void getModelTransform(VRMLFitToScreenTraverser* _FitToScreen, float* _ModelViewMatrix, float* _ModelViewInverseMatrix, float* _ProjectionMatrix, float* _ModelViewProjectionMatrix, float* _ModelViewInverseFitMatrix, float* _ModelViewProjectionFitMatrix, float* _FitProjectionMatrix, std.br* _SensorOrientations);
+    public static extern void getModelTransform(VRMLFitToScreenTraverser* _FitToScreen, float* _ModelViewMatrix, float* _ModelViewInverseMatrix, float* _ProjectionMatrix, float* _ModelViewProjectionMatrix, float* _ModelViewInverseFitMatrix, float* _ModelViewProjectionFitMatrix, float* _FitProjectionMatrix, std.vector* _SensorOrientations);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -597,7 +597,7 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int SetPaneText(CStatusBar* _Atl, int _Index, ushort* _Text, int _Update);
+    public static extern int SetPaneText(CStatusBar* _StatusBar, int _Index, ushort* _Text, int _Update);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -625,7 +625,7 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void Invalidate(CView* _Atl);
+    public static extern void Invalidate(CView* _View);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -633,17 +633,17 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern int wglDeleteContext(HGLRC__* _Param);
+    public static extern int wglDeleteContext(HGLRC__* _Context);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [SuppressUnmanagedCodeSecurity]
-    public static extern BaseOGLVRMLModelRenderer* BaseOGLVRMLModelRenderer(BaseOGLVRMLModelRenderer* _Atl);
+    public static extern BaseOGLVRMLModelRenderer* BaseOGLVRMLModelRenderer(BaseOGLVRMLModelRenderer* _Renderer);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SpecialName]
     [SuppressUnmanagedCodeSecurity]
-    public static extern CView* CView(CView* _Atl);
+    public static extern CView* CView(CView* _View);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
@@ -659,15 +659,15 @@ internal unsafe partial class Module
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void kk(ATL.l* _Str, int _Length);
+    public static extern void Fork(ATL.CSimpleStringT* _Str, int _Length);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void kl(ATL.l* _Str, int _Length);
+    public static extern void Reallocate(ATL.CSimpleStringT* _Str, int _Length);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    public static extern void lu(COpenGLWnd* _Wnd);
+    public static extern void MakeContextCurrent(COpenGLWnd* _Wnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]

@@ -99,7 +99,7 @@ internal unsafe partial class Module
     public static FBAPs* WaveGetFbaps(SimpleWaveAction* p, int globalTime, FBAPs* lastFBAPs, AFM* afm)
     {
         FBAPs* fbaps;
-        FBAPs* y;
+        FBAPs* constructedFbaps;
 
         // The time since the action started, where the start time is stored at offset 4 of the
         // action.
@@ -117,11 +117,11 @@ internal unsafe partial class Module
             {
                 if (fbaps != null)
                 {
-                    y = ConstructFbaps(fbaps);
+                    constructedFbaps = ConstructFbaps(fbaps);
                 }
                 else
                 {
-                    y = null;
+                    constructedFbaps = null;
                 }
                 constructed = true;
             }
@@ -132,13 +132,13 @@ internal unsafe partial class Module
                     delete(fbaps);
                 }
             }
-            *(FBAPs**)((byte*)p + 8) = y;
+            *(FBAPs**)((byte*)p + 8) = constructedFbaps;
         }
 
         // Parameter 32 swings along a sine wave. The phase is (t+1000)/300 radians and the
         // amplitude is 300000. For example, at t=0 the value is sin(3.33) times -300000, about
         // 57000.
-        SetParameter(*(FBAPs**)((byte*)p + 8), 32, (int)(double)((float)Math.Sin((double)((t + 1000) * 0.0033333334f)) * -300000f));
+        SetParameter(*(FBAPs**)((byte*)p + 8), 32, (int)((float)Math.Sin((t + 1000) * 0.0033333334f) * -300000f));
         // The wave lasts 500 ms. After that, a null return tells the player the action has
         // finished.
         if (t < 500)
@@ -196,21 +196,21 @@ internal unsafe partial class Module
         }
     }
 
-    public static void PrepareWrite(ATL.l* p, int nLength)
+    public static void PrepareWrite(ATL.CSimpleStringT* p, int nLength)
     {
         // The string data header sits 16 bytes before the character buffer. Its fields at +4, +8
         // and +12 are the length, the allocated length and the reference count.
         ATL.CStringData* d = (ATL.CStringData*)(*(byte**)p - 16);
-        int capacity = *(int*)((byte*)d + 4);
-        if (capacity > nLength)
+        int dataLength = *(int*)((byte*)d + 4);
+        if (dataLength > nLength)
         {
-            nLength = capacity;
+            nLength = dataLength;
         }
         // A shared buffer, meaning one with a reference count above 1, must be copied before
         // writing, so that other strings do not see the change.
         if (*(int*)((byte*)d + 12) > 1)
         {
-            kk(p, nLength);
+            Fork(p, nLength);
         }
         else
         {
@@ -232,23 +232,18 @@ internal unsafe partial class Module
                 {
                     newLength = nLength;
                 }
-                kl(p, newLength);
+                Reallocate(p, newLength);
             }
         }
     }
 
     public static int MainFramePreCreateWindow(CMainFrame* p, tagCREATESTRUCTW* cs)
     {
-        int ret;
         if (FramePreCreateWindow((CFrameWnd*)p, cs) != 0)
         {
-            ret = 1;
+            return 1;
         }
-        else
-        {
-            ret = 0;
-        }
-        return ret;
+        return 0;
     }
 
     /// <summary>
@@ -274,7 +269,7 @@ internal unsafe partial class Module
         // division by zero in the aspect ratio.
         if ((0 < cx) && (0 < cy) && (nType != 1))
         {
-            lu(p);
+            MakeContextCurrent(p);
             SetupViewport(p, cx, cy);
         }
     }
@@ -313,7 +308,7 @@ internal unsafe partial class Module
         // mode returns to the modelview matrix, which later drawing code expects.
         glMatrixMode(0x1701);
         glLoadIdentity();
-        gluPerspective(*(double*)((byte*)p + 4240), (float)width / (float)height, *(double*)((byte*)p + 4256), *(float*)((byte*)p + 4264));
+        gluPerspective(*(double*)((byte*)p + 4240), (float)width / height, *(double*)((byte*)p + 4256), *(float*)((byte*)p + 4264));
         glMatrixMode(0x1700);
     }
 
@@ -387,7 +382,7 @@ internal unsafe partial class Module
         *(float*)((byte*)p + 4220) = (float)((x - *(float*)((byte*)p + 4208)) * 0.1);
     }
 
-    public static void ReleaseVector(std.br* p)
+    public static void ReleaseVector(std.vector* p)
     {
         // The begin pointer is freed, and then all three vector pointers are cleared, so a second
         // call does nothing.
@@ -401,7 +396,7 @@ internal unsafe partial class Module
         *(int*)((byte*)p + 12) = 0;
     }
 
-    public static void DestroyRange(std.br* p, Point3d* _First, Point3d* _Last)
+    public static void DestroyRange(std.vector* p, Point3d* _First, Point3d* _Last)
     {
     }
 
@@ -421,38 +416,38 @@ internal unsafe partial class Module
             return null;
         }
 
-        int td = t - *(int*)((byte*)p + 24);
+        int delta = t - *(int*)((byte*)p + 24);
         *(int*)((byte*)p + 24) = t;
-        double td2 = t;
+        double elapsed = t;
 
-        float r;
-        float s;
+        float rate;
+        float sign;
         // There are three phases: rise during the attack time (offset 32), hold for the sustain
         // time (offset 40), then fall over the decay time (offset 48).
-        if (!(td2 < *(double*)((byte*)p + 32)))
+        if (!(elapsed < *(double*)((byte*)p + 32)))
         {
-            if (!(td2 < *(double*)((byte*)p + 40) + *(double*)((byte*)p + 32)))
+            if (!(elapsed < *(double*)((byte*)p + 40) + *(double*)((byte*)p + 32)))
             {
-                r = (float)(td / *(double*)((byte*)p + 48));
-                s = -1f;
+                rate = (float)(delta / *(double*)((byte*)p + 48));
+                sign = -1f;
             }
             else
             {
-                r = 0f;
-                s = 0f;
+                rate = 0f;
+                sign = 0f;
             }
         }
         else
         {
-            r = (float)(td / *(double*)((byte*)p + 32));
-            s = 1f;
+            rate = (float)(delta / *(double*)((byte*)p + 32));
+            sign = 1f;
         }
 
         // The intensity is clamped to the range 0 to 1. For example, with an attack of 200 and a
         // step of 50, each frame adds 0.25.
-        float u = s * r + *(float*)((byte*)p + 8);
-        *(float*)((byte*)p + 8) = u;
-        if (u > 1.0)
+        float intensity = sign * rate + *(float*)((byte*)p + 8);
+        *(float*)((byte*)p + 8) = intensity;
+        if (intensity > 1.0)
         {
             *(float*)((byte*)p + 8) = 1f;
         }

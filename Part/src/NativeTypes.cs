@@ -65,11 +65,11 @@ internal struct tagRECT { }
 namespace ATL
 {
     internal struct IAtlStringMgr { }
-    internal struct l { }
+    internal struct CSimpleStringT { }
     internal struct CStringData { }
 }
 
 namespace std
 {
-    internal struct br { }
+    internal struct vector { }
 }
