@@ -12,9 +12,9 @@ namespace QuataDor
     {
         [DispId(50)]
         void Start();
-        [DispId(0x33)]
+        [DispId(51)]
         void Stop();
-        [DispId(0x34)]
+        [DispId(52)]
         void AddFrame([In, MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, [In, MarshalAs(UnmanagedType.Interface)] NPCameraFrame pFrame);
     }
 }

@@ -15,29 +15,29 @@ namespace QuataDor
         int SerialNumber { [MethodImpl(MethodImplOptions.InternalCall), DispId(1)] get; }
         [DispId(50)]
         void Start();
-        [DispId(0x33)]
+        [DispId(51)]
         void Stop();
-        [DispId(0x34)]
+        [DispId(52)]
         void Open();
-        [DispId(0x35)]
+        [DispId(53)]
         void Close();
-        [DispId(0x36)]
+        [DispId(54)]
         void SetLED([In] int lLED, [In] bool fOn);
         [return: MarshalAs(UnmanagedType.Interface)]
-        [DispId(0x37)]
+        [DispId(55)]
         NPCameraFrame GetFrame([In] int lTimeout);
-        [DispId(0x38)]
+        [DispId(56)]
         void DrawFrame([In, MarshalAs(UnmanagedType.Interface)] NPCameraFrame pFrame, [In] int hwnd);
-        [DispId(0x39)]
+        [DispId(57)]
         void ResetTrackedObject();
         /// <summary>
         /// Options travel as VARIANTs. Val must be a type a VARIANT can hold, and the result comes
         /// back boxed.
         /// </summary>
-        [DispId(0x3a)]
+        [DispId(58)]
         [return: MarshalAs(UnmanagedType.Struct)]
         object GetOption([In] int lOption);
-        [DispId(0x3b)]
+        [DispId(59)]
         void SetOption([In] int lOption, [In, MarshalAs(UnmanagedType.Struct)] object Val);
     }
 }

@@ -15,7 +15,7 @@ namespace QuataDor
         /// DispId -4 marks the new-enum member. The custom marshaler adapts the COM enumerator so
         /// foreach can walk the frame.
         /// </summary>
-        [TypeLibFunc((short) 1), DispId(-4)]
+        [TypeLibFunc(TypeLibFuncFlags.FRestricted), DispId(-4)]
         [return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
         new IEnumerator GetEnumerator();
         /// <summary>

@@ -14,7 +14,7 @@ namespace QuataDor
         /// </summary>
         [DispId(50)]
         void Update([In, MarshalAs(UnmanagedType.Struct)] object ValX, [MarshalAs(UnmanagedType.Struct)] object ValY);
-        [DispId(0x33)]
+        [DispId(51)]
         void Reset();
     }
 }

@@ -33,7 +33,7 @@ namespace QuataDor
         /// </summary>
         [DispId(50)]
         void Update([In, MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, [In, MarshalAs(UnmanagedType.Interface)] NPCameraFrame pFrame);
-        [DispId(0x33)]
+        [DispId(51)]
         void Reset();
     }
 }

@@ -9,13 +9,13 @@ namespace QuataDor
     {
         [DispId(50)]
         void Update([In, MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, [In, MarshalAs(UnmanagedType.Interface)] NPCameraFrame pFrame);
-        [DispId(0x33)]
+        [DispId(51)]
         void Reset();
         /// <summary>
         /// A failing HRESULT, such as for an index the COM side rejects, surfaces as COMException.
         /// </summary>
         [return: MarshalAs(UnmanagedType.Interface)]
-        [DispId(0x34)]
+        [DispId(52)]
         NPPoint GetPoint([In] int nPoint);
     }
 }

@@ -12,11 +12,11 @@ namespace QuataDor
     public class NPAviClass : INPAvi, NPAvi
     {
         // Methods
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x34)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(52)]
         public virtual extern void AddFrame([In, MarshalAs(UnmanagedType.Interface)] NPCamera pCamera, [In, MarshalAs(UnmanagedType.Interface)] NPCameraFrame pFrame);
         [MethodImpl(MethodImplOptions.InternalCall), DispId(50)]
         public virtual extern void Start();
-        [MethodImpl(MethodImplOptions.InternalCall), DispId(0x33)]
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(51)]
         public virtual extern void Stop();
     }
 }
