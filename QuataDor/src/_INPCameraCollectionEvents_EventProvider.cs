@@ -22,15 +22,15 @@ namespace QuataDor
         /// </summary>
         private void Init()
         {
-            UCOMIConnectionPoint tmp = null;
+            UCOMIConnectionPoint connectionPoint;
             // Id of the collection event interface whose connection point is requested.
             Guid eventGuid = new Guid(new byte[]
             {
                 0xda, 0x9d, 0x6f, 7, 0x22, 20, 0x4d, 0x4b, 0x92, 0x6a, 
                 150, 0x1d, 0xf5, 0x72, 0x5b, 90
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventGuid, out tmp);
-            this.m_ConnectionPoint = (UCOMIConnectionPoint) tmp;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventGuid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

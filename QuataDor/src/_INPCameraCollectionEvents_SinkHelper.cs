@@ -26,10 +26,6 @@ namespace QuataDor
             {
                 this.m_DeviceArrivalDelegate(pCamera);
             }
-            else
-            {
-                return;
-            }
         }
 
         public void DeviceRemoval(NPCamera pCamera)
@@ -37,10 +33,6 @@ namespace QuataDor
             if (null != this.m_DeviceRemovalDelegate)
             {
                 this.m_DeviceRemovalDelegate(pCamera);
-            }
-            else
-            {
-                return;
             }
         }
     }

@@ -23,15 +23,15 @@ namespace QuataDor
         /// </summary>
         private void Init()
         {
-            UCOMIConnectionPoint tmp = null;
+            UCOMIConnectionPoint connectionPoint;
             // Id of the event interface whose connection point is requested.
             Guid eventGuid = new Guid(new byte[]
             {
                 0xc5, 0x57, 0xb, 0xa5, 0x72, 0x74, 0x16, 0x4f, 0xbc, 0x14, 
                 0x23, 0x45, 0xb8, 0xd2, 0x4b, 0xfd
             });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventGuid, out tmp);
-            this.m_ConnectionPoint = (UCOMIConnectionPoint) tmp;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventGuid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -20,15 +20,11 @@ namespace QuataDor
         {
         }
 
-        public void SwitchChange(NPCamera pCamera, int Changes)
+        public void SwitchChange(NPCamera pCamera, int lNewSwitchState)
         {
             if (null != this.m_SwitchChangeDelegate)
             {
-                this.m_SwitchChangeDelegate(pCamera, Changes);
-            }
-            else
-            {
-                return;
+                this.m_SwitchChangeDelegate(pCamera, lNewSwitchState);
             }
         }
 
@@ -37,10 +33,6 @@ namespace QuataDor
             if (null != this.m_FrameAvailableDelegate)
             {
                 this.m_FrameAvailableDelegate(pCamera);
-            }
-            else
-            {
-                return;
             }
         }
     }
