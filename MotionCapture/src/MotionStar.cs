@@ -183,7 +183,7 @@ namespace MotionCapture
 		/// Raw angles are signed 16-bit values; 32767 maps to 180 degrees, so 16384 gives about
 		/// 90.0.
 		/// </summary>
-		private float angScale = ((float)(180.0 / 32767.0));
+		private float angScale = (float)(180.0 / 32767.0);
 		
 		private int nDevices;
 		private TcpClient server;
@@ -197,7 +197,7 @@ namespace MotionCapture
 		sbyte[] inbuf = new sbyte[80];
 
 		//these variables are used for converting our custom data to native Motion Star format
-		int birdFormat = (byte)BN_POSANG;
+		int birdFormat = BN_POSANG;
 		/// <summary>
 		/// Every sensor from address 2 up to this value plus 1 gets birdFormat; any sensor beyond
 		/// that is set to no data.
@@ -456,9 +456,9 @@ namespace MotionCapture
 			}
 
 			/// <summary>
-			/// Seven ushort entries make 14 bytes, which matches BN_THRUDATA's value of 14.
+			/// Seven ushort entries make 14 bytes.
 			/// </summary>
-			internal static int  getSize(){ return (BN_THRUDATA);}
+			internal static int  getSize(){ return 14;}
 
 		};
 
@@ -470,8 +470,8 @@ namespace MotionCapture
 			{  // This is really tedious... but fine.  
 				MemoryStream mStream = new MemoryStream(data);
 				BinaryReader bReader = new BinaryReader(mStream);
-				for (int I = 0; I < 3; I++) 
-					this.angle[I] = bReader.ReadUInt16();
+				for (int i = 0; i < 3; i++) 
+					this.angle[i] = bReader.ReadUInt16();
 				bReader.Close();
 				mStream.Close();
 			}
@@ -631,8 +631,7 @@ namespace MotionCapture
 				else if (this.mode == Mode.UDP)
 				{
 					Socket s = new Socket(AddressFamily.InterNetwork,SocketType.Dgram,ProtocolType.Udp);
-					IPEndPoint iep;
-					iep = new IPEndPoint(Dns.GetHostByAddress(ip_address).AddressList[0],UDP_PORT);
+					IPEndPoint iep = new IPEndPoint(Dns.GetHostByAddress(ip_address).AddressList[0],UDP_PORT);
 					s.Connect(iep);
 					this.cmdStream = new DatagramStream(s);
 				}
@@ -668,11 +667,11 @@ namespace MotionCapture
 					if (cnt <= this.birdsRequired + 1)		// 0 - sensor 1, 1 - sensor 2 etc, until bird required
 						this.bird.header.dataFormat = (byte)rtbl[birdFormat];
 					else	// remaining sensors set to no data
-						this.bird.header.dataFormat = (byte)BN_NODATA; 
+						this.bird.header.dataFormat = BN_NODATA; 
 					this.bird.header.reportRate = this.reportRate;
-					// Bit 0x08 is set on top of whatever setup the sensor reported, leaving its
-					// other bits as they were.
-					this.bird.header.setup |= 0x08;
+					// Button data is appended on top of whatever setup the sensor reported, leaving
+					// its other bits as they were.
+					this.bird.header.setup |= BN_FLOCK_APPENDBUT;
 					// Scaling arrives big-endian. For example, a full scale of 144 gives a
 					// posScale of 144 / 32767, about 0.0044 per count.
 					posScale = bswap(bird.header.scaling) / 32767.0f;
@@ -737,7 +736,7 @@ namespace MotionCapture
 
 		#region Send Functions
 
-		private void run_continous(BinaryWriter cmdWriter, BinaryReader cmdReader)
+		private void run_continuous(BinaryWriter cmdWriter, BinaryReader cmdReader)
 		{
 			Console.WriteLine("RUN");
 			
@@ -771,8 +770,7 @@ namespace MotionCapture
 				throw new MotionCaptureException(ErrorID.SINGLE_SHOT);
 			}
 			
-			MC_Data mocapData = this.parse_data(this.response);
-			return mocapData;
+			return this.parse_data(this.response);
 		}
 		
 		private float[] parse_position(byte[] data, int idxStart)
@@ -812,10 +810,9 @@ namespace MotionCapture
 			ushort numBytes = bswap(packet.header.numBytes);
 			int point = 0;
 			byte addr;
-			int format = (byte)BN_NODATA;
+			int format = BN_NODATA;
 			int recordsize = 4;
-			MC_Data data;
-			data = new MC_Data();
+			MC_Data data = new MC_Data();
 			BN_DATA bn_data = new BN_DATA();
 			ArrayList recordData = new ArrayList();
 
@@ -831,7 +828,7 @@ namespace MotionCapture
 				// Clears the button flag and converts to 0-based; address 0 would wrap around to
 				// 255.
 				addr =  (byte)((bn_data.addr & ~BUTTON_FLAG) - 1);	// get the sensor addr.
-				format = (byte)(bn_data.format & 0x0F);  // low 4 bits: format, high 4 bits: word count.
+				format = bn_data.format & 0x0F;  // low 4 bits: format, high 4 bits: word count.
 				
 			
 				switch(format)
@@ -882,8 +879,7 @@ namespace MotionCapture
 
 		private void send_command(BinaryWriter cmdWriter, byte cmd, byte xtype)
 		{
-			BN_HEADER cmd_packet ; 
-			cmd_packet = new BN_HEADER();
+			BN_HEADER cmd_packet = new BN_HEADER();
 			cmd_packet.type = cmd;
 			cmd_packet.xtype = xtype;
 			// Plain commands send the sequence in host order, unlike send_status which byte-swaps
