@@ -39,7 +39,7 @@ namespace QuataDorCapture
             }
 
             //
-            // regiter for the triggers 
+            // register for the triggers
             //
             if (plug.addTrigger("WB1", "input.shape.fingers", false).Length == 0)
             {
