@@ -13,15 +13,15 @@ namespace Tests
             q.enqueue(1);
             q.enqueue(3);
             Assert.Equal(2.0, q.getAvg());
-            Assert.Equal(1.0, q.getDiv());
+            Assert.Equal(1.0, q.getDeviation());
             q.enqueue(5);
             q.enqueue(5);
             q.enqueue(5);
             Assert.Equal(5.0, q.getAvg());
-            Assert.Equal(0.0, q.getDiv());
+            Assert.Equal(0.0, q.getDeviation());
             q.enqueue(8);
             Assert.Equal(6.0, q.getAvg());
-            Assert.Equal(System.Math.Sqrt(2.0), q.getDiv(), 10);
+            Assert.Equal(System.Math.Sqrt(2.0), q.getDeviation(), 10);
         }
     }
 

@@ -20,8 +20,8 @@ namespace MotionSensor
     class Motion : MessageAcceptor
     {
         private const int   WINDOW_SIZE = 10;
-        private const double THRESHOLD = 4.0;
-        private const double THRESHOLD2 = 0.25;
+        private const double SHAKE_THRESHOLD = 4.0;
+        private const double NOD_THRESHOLD = 0.25;
         private const int   SAMPLING    = 20;
 
         private const int   RESET_TIME = 1500;
@@ -86,28 +86,29 @@ namespace MotionSensor
                 device.GetDeviceData(0, ref state);
                 alphaQue.enqueue(state.Alpha);
                 betaQue.enqueue(state.Beta);
-                double divA = alphaQue.getDiv();
-                double divB = betaQue.getDiv();
+                double deviationA = alphaQue.getDeviation();
+                double deviationB = betaQue.getDeviation();
 
                 // When both angles are nearly still, the sample is skipped before the mutex is
                 // taken, so the idle time keeps running and the reset thread can return to
                 // neutral.
-                if (divA < 0.1 && divB < 0.1)
+                if (deviationA < 0.1 && deviationB < 0.1)
                 {
                     continue;
                 }
-                // Alpha spread over beta spread. For example, 2.0 / 0.4 = 5 is above THRESHOLD and
-                // counts as a shake, and 0.05 / 0.5 = 0.1 is below THRESHOLD2 and counts as a nod.
+                // Alpha spread over beta spread. For example, 2.0 / 0.4 = 5 is above SHAKE_THRESHOLD
+                // and counts as a shake, and 0.05 / 0.5 = 0.1 is below NOD_THRESHOLD and counts as a
+                // nod.
                 // A zero beta spread with alpha at 0.1 or more gives infinity, which also counts
                 // as a shake.
-                double angle = divA / divB;
+                double ratio = deviationA / deviationB;
                 // The mutex guards lastUpdate and headState, which are shared with the reset
                 // thread. It is held while posting, so the reset can't run between the state
                 // change and its message.
                 mut.WaitOne();
-                if (!Double.IsNaN(angle))
+                if (!Double.IsNaN(ratio))
                 {
-                    if (angle > THRESHOLD)
+                    if (ratio > SHAKE_THRESHOLD)
                     {
                         lastUpdate = getTime();
                         if (headState != HeadMovementState.no)
@@ -120,7 +121,7 @@ namespace MotionSensor
                             System.Console.WriteLine(plug.postMessage(WB, msg, ""));
                         }
                     }
-                    else if (angle < THRESHOLD2)
+                    else if (ratio < NOD_THRESHOLD)
                     {
                         lastUpdate = getTime();
                         if (headState != HeadMovementState.yes)
@@ -231,16 +232,16 @@ namespace MotionSensor
         /// Population standard deviation, dividing by count rather than count - 1. For example, the
         /// values 1 and 3 give sqrt((1 + 1) / 2) = 1.
         /// </summary>
-        public double getDiv()
+        public double getDeviation()
         {
             double ans = 0.0;
             double avg = getAvg();
             for (int i = 0; i < count; i++)
             {
-                double dou = queue[i] - avg;
-                ans += dou*dou;
+                double diff = queue[i] - avg;
+                ans += diff*diff;
             }
-            return Math.Sqrt(ans / (double)count);
+            return Math.Sqrt(ans / count);
         }
     }
 
