@@ -37,7 +37,7 @@ namespace AirPlug
 		/// For example, if you want to broadcast a "MEETING_LOG" to CAMS (Collaborative Meeting Adaptation System), just set the "whiteboard" argument as "AIRCentral", 
 		/// and the message type should be "AIR.Broadcast". 
 		/// If you want to send request it directly to CAMS, in this case, you have to know the IP address of CAMS, and you have to open a connection to CAMS by
-		/// calling "openTwoWayCOnnectionTo" function, and then you can send a request message to CAMS, the message type can be "CAMS.Add". Then CAMS will reply to your message.
+		/// calling "openTwoWayConnectionTo" function, and then you can send a request message to CAMS, the message type can be "CAMS.Add". Then CAMS will reply to your message.
 		/// </summary>
 		/// <param name="whiteboard">The name of the receiver.
 		/// For broadcast, this should be "AIRCentral".</param>
@@ -147,7 +147,7 @@ namespace AirPlug
 		
 		
 		/// <summary>
-		/// This removes the trigger given its ID which was returnedby addTrigger function.
+		/// This removes the trigger given its ID which was returned by addTrigger function.
 		/// </summary>
 		/// <param name="id">The ID of the registered trigger.</param>
 		/// <returns>"true" if successful,

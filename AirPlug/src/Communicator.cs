@@ -173,23 +173,21 @@ namespace AirPlug
 		/// <returns>The port number available of this machine.</returns>
 		public int bind()
 		{
-			string mtype = "BIND";
-
-			Message r1 = sendReceiveMessage("CNS", new Message(compName, "CNS", mtype));
-			if(r1 == null) {
+			Message reply = sendReceiveMessage("CNS", new Message(compName, "CNS", "BIND"));
+			if(reply == null) {
 				Console.WriteLine("Fail to bind to CNS because of some failure.");
 				return 0;
 			}
-			if(r1.type != "BIND_ACCEPT") {
-				Console.WriteLine("Return message of binding is not successful: " + r1.type);
+			if(reply.type != "BIND_ACCEPT") {
+				Console.WriteLine("Return message of binding is not successful: " + reply.type);
 				return 0;
 			}
 			
-			return int.Parse(r1.content);
+			return int.Parse(reply.content);
 		}
 
 		/// <summary>
-		/// Opens a receiving connection from somwhere.
+		/// Opens a receiving connection from somewhere.
 		/// </summary>
 		/// <param name="receiver">The message receiver object that can accept
 		/// and process a message.</param>
@@ -212,7 +210,7 @@ namespace AirPlug
 		}
 		
 		/// <summary>
-		/// Sennds a message. 
+		/// Sends a message.
 		/// </summary>
 		/// <param name="to">The name of the receiving component.</param>
 		/// <param name="message">The message to be sent.</param>
@@ -240,8 +238,7 @@ namespace AirPlug
 		    if(name.Equals("CNS"))
 				return cnsCon;
 			
-			NetworkConnection nc = (NetworkConnection)sendConnections[name];
-			return nc;
+			return (NetworkConnection)sendConnections[name];
 		}
 		
 		/// <summary>
@@ -262,8 +259,7 @@ namespace AirPlug
 		        sendConnections[to] = myNC;
 		    }
 			
-		    Message r = myNC.sendReceiveMessage(message, 1000);
-		    return r;
+		    return myNC.sendReceiveMessage(message, 1000);
 		}
 		
 		/// <summary>

@@ -20,7 +20,7 @@ namespace AirPlug
 		
 		private Thread workingThread; 
 		/// <summary>
-		/// Creates an IncomingSockectConnector given the port from CNS getting the name
+		/// Creates an IncomingSocketConnector given the port from CNS getting the name
 		/// of myself.
 		/// </summary>
 		/// <param name="port"></param>
@@ -83,7 +83,7 @@ namespace AirPlug
 		}
 		
 		/// <summary>
-		/// Strats the listening.
+		/// Starts the listening.
 		/// </summary>
 		public void start()
 		{

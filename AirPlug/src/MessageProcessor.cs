@@ -24,13 +24,7 @@ namespace AirPlug
                 return null;
             }
 
-            Message trigger=(Message)dict.get("TriggerMessage");
-            if (trigger==null)
-            {
-                return null;
-            }
-
-            return trigger;
+            return (Message)dict.get("TriggerMessage");
         }
     }
 }

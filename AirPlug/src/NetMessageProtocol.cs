@@ -20,11 +20,9 @@ namespace AirPlug
 			if(this.myStream != ns)
 				this.myStream = ns;
 			
-			int extraSpace = 0;
-			
 			string messageStr = message.toXML();
 			
-			byte[] b = getMessageAndHeaderBytes(messageStr, "Message", extraSpace);
+			byte[] b = getMessageAndHeaderBytes(messageStr, "Message", 0);
 			
 			if( b == null || b.Length ==0 )	 {
 				Console.WriteLine("Error in generating outgoing XML message");
@@ -139,7 +137,7 @@ namespace AirPlug
 			if(this.myStream != stream)
 				this.myStream = stream;
 			
-			// responsobilty fo where the message should go is now in the "to" field
+			// responsibility for where the message should go is now in the "to" field
 			Message m = new Message(myname, "", "RECEIVE_NAME_NOTIFICATION");
 			
 			string xml = m.toXML();

@@ -57,8 +57,7 @@ namespace AirPlug
 		
 		public object get(string key)
 		{
-		    object o = table[key];
-		    return o;
+		    return table[key];
 		}
 
 		public string getKey(int pos) {

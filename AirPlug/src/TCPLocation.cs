@@ -53,7 +53,7 @@ namespace AirPlug
 		/// <summary>
 		/// Creates a stream coding a TCPLocation given its XML stored in "node".
 		/// </summary>
-		/// <param name="node">The XML encording a TCPLocation.</param>
+		/// <param name="node">The XML encoding a TCPLocation.</param>
 		public TCPLocation(XmlElement node)
 		{
 			addr = node.GetAttribute("address");

@@ -17,18 +17,18 @@ namespace AirPlug
 		{
 			Tester tester = new Tester();
 			
-			AirPlug a= new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000,tester);
-			if(!a.init() )
+			AirPlug plug = new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000,tester);
+			if(!plug.init() )
 			{
 				Console.WriteLine("Fail to connect to CNS.");
 				System.Windows.Forms.Application.Exit();
 				return;
 			}
-			if(!a.openTwoWayConnectionTo("WB1"))
+			if(!plug.openTwoWayConnectionTo("WB1"))
 			{
 				Console.WriteLine("Could not open callback connection to WB1...");
 			}
-			if(a.addTrigger("WB1", "Visage.Action", false).Length == 0)
+			if(plug.addTrigger("WB1", "Visage.Action", false).Length == 0)
 			{
 				Console.WriteLine("Could not register for messages of type Visage.Action...");
 			} else {
@@ -40,7 +40,7 @@ namespace AirPlug
 				Message msg = new Message( "Tester2","WB1", "Visage.Action");
 				msg.content = "WAVE";
 				msg.language = "English";
-				a.postMessage( "WB1", msg, "" );
+				plug.postMessage( "WB1", msg, "" );
 				Thread.Sleep(200);
 			}
 		}

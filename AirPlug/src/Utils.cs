@@ -24,7 +24,7 @@ namespace AirPlug
                     default:
                         // Characters outside printable ASCII 32..126 become hex references, e.g. a
                         // tab (9) becomes "&#x9;".
-                        if (((int)carr[i]) < 32 || ((int)carr[i]) > 126)
+                        if (carr[i] < 32 || carr[i] > 126)
                         {
                             ans = ans + "&#x" + ((int)carr[i]).ToString("x") + ";";
                         }
@@ -55,15 +55,15 @@ namespace AirPlug
             {
                 // Each rand.Next() value supplies up to four bytes, taken low byte first by
                 // shifting right 8 bits per step; 16 bytes need four draws.
-                for (i = 0; (i < 4); i++)
+                for (i = 0; i < 4; i++)
                 {
-                    if ((pos == bits.Length))
+                    if (pos == bits.Length)
                     {
                         flag = true;
                         break;
                     }
                     
-                    if ((i == 0))
+                    if (i == 0)
                     {
                         // Random is not thread-safe, so draws from the shared instance are
                         // serialized.
@@ -89,18 +89,16 @@ namespace AirPlug
             pos = 0;
             // Hyphens go before bytes 4, 6, 8 and 10, giving the 8-4-4-4-12 hex grouping; 32 hex
             // digits plus 4 hyphens fill the 36-char array exactly.
-            for (i = 0; (i < 16); i++)
+            for (i = 0; i < 16; i++)
             {
-                if (((i == 4)
-                            || ((i == 6)
-                                || ((i == 8) || (i == 10)))))
+                if (i == 4 || i == 6 || i == 8 || i == 10)
                 {
                     arr[pos++] = '-';
                 }
                     
                 int b = bits[i] & 0x00FF;
-                arr[pos++] = chars[(b >> 4)];
-                arr[pos++] = chars[(b & 0x0F)];
+                arr[pos++] = chars[b >> 4];
+                arr[pos++] = chars[b & 0x0F];
             }
             
             string ans = new String(arr);
@@ -125,8 +123,7 @@ namespace AirPlug
         {
             DateTime refDate = new DateTime(1970, 1, 1);
             refDate = refDate.ToLocalTime();
-            long millisecondsSinceRef = (long)((DateTime.Now - refDate).TotalMilliseconds);
-            return millisecondsSinceRef;
+            return (long)(DateTime.Now - refDate).TotalMilliseconds;
         }
 
         /// <summary>
