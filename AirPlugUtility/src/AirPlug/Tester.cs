@@ -11,10 +11,10 @@ namespace AirPlug
         [STAThread]
         static void Main(string[] args)
         {
-            Tester obj = new Tester();
+            Tester tester = new Tester();
 			
             // Name server address and port are fixed here rather than read from Config.
-            AirPlug plug = new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000, obj);
+            AirPlug plug = new AirPlug("Tester", args.Length > 0 ? args[0] : "203.0.113.10", 10000, tester);
 			
             bool result = plug.init();
 			if( ! result ) {

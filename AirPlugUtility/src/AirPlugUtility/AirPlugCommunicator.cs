@@ -89,9 +89,9 @@ namespace AirPlugUtility
             return null;
         }
 
-        public bool openTwoWayConnectionTo( string p )
+        public bool openTwoWayConnectionTo( string name )
         {
-            return plug.openTwoWayConnectionTo(p);
+            return plug.openTwoWayConnectionTo(name);
         }
 
         /// <summary>
@@ -99,20 +99,20 @@ namespace AirPlugUtility
         /// </summary>
         public string addTrigger(string whiteboard, string type, bool allowSelfTriggering)
         {
-            string mid = plug.addTrigger(whiteboard, type, allowSelfTriggering);
-            triggers.Add(mid);
+            string id = plug.addTrigger(whiteboard, type, allowSelfTriggering);
+            triggers.Add(id);
 
-            return mid;
+            return id;
         }
 
         public void removeAllTriggers()
         {
             // Walks a copy, because removing from the ArrayList while enumerating it directly
             // would throw.
-            foreach(string mid in triggers.ToArray())
+            foreach(string id in triggers.ToArray())
             {
-                plug.removeTrigger(mid);
-                triggers.Remove(mid);
+                plug.removeTrigger(id);
+                triggers.Remove(id);
             }
         }
     }
