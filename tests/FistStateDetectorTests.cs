@@ -69,7 +69,7 @@ namespace Tests
             Assert.Equal(FingerState.Closed, hand(5, 151, 5, 5, 5).getFinger(FingerType.Second).fingerState);
             Hand h = hand(6, 100, 5, 5, 5);
             Assert.Equal(FingerState.Closed, h.getFinger(FingerType.First).fingerState);
-            Assert.Equal(6, h.getFinger(FingerType.First).stateOnGlowe);
+            Assert.Equal(6, h.getFinger(FingerType.First).stateOnGlove);
             Assert.Null(new GloveDataAnalyser(new HandDefinition()).currentHandPosture(""));
         }
 

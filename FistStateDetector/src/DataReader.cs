@@ -54,9 +54,9 @@ namespace FistStateDetector
                 if (!data.Contains(","))
                     return null;
 
-                string[] tmp = data.Split(',');
+                string[] thresholds = data.Split(',');
 
-                return new FingerDefinition(int.Parse(tmp[0]), int.Parse(tmp[1]));
+                return new FingerDefinition(int.Parse(thresholds[0]), int.Parse(thresholds[1]));
             }
             catch (Exception ex)
             {

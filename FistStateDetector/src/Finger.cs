@@ -30,9 +30,9 @@ namespace FistStateDetector
         public int downThreshold;
         public int upperThreshold;
 
-        /* downTreshold - lower border for sensor and under which is considered open
-         * upperTreshold - upper border for sensor and over tis value, states that sensor is closed
-         * in between stands sensor does not know were he is
+        /* downThreshold - lower border for sensor and under which is considered open
+         * upperThreshold - upper border for sensor and over this value, states that sensor is closed
+         * in between stands sensor does not know where he is
          **/
         public FingerDefinition(int downThreshold, int upperThreshold)
         {

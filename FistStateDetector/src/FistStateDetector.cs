@@ -33,23 +33,23 @@ namespace FistStateDetector
 
            // Setting a box's Text fires TextChanged, and setHandDefinitionValue stores that value
            // as the upper threshold again; the loaded down threshold stays.
-           FingerDefinition tmp = handDefinition.getFinger(FingerType.First);
-           U1.Text = tmp.upperThreshold.ToString();
+           FingerDefinition finger = handDefinition.getFinger(FingerType.First);
+           U1.Text = finger.upperThreshold.ToString();
 
-           tmp = handDefinition.getFinger(FingerType.Second);
-           U2.Text = tmp.upperThreshold.ToString();
+           finger = handDefinition.getFinger(FingerType.Second);
+           U2.Text = finger.upperThreshold.ToString();
 
-           tmp = handDefinition.getFinger(FingerType.Third);
-           U3.Text = tmp.upperThreshold.ToString();
+           finger = handDefinition.getFinger(FingerType.Third);
+           U3.Text = finger.upperThreshold.ToString();
 
-           tmp = handDefinition.getFinger(FingerType.Fourth); ;
-           U4.Text = tmp.upperThreshold.ToString();
+           finger = handDefinition.getFinger(FingerType.Fourth);
+           U4.Text = finger.upperThreshold.ToString();
 
-           tmp = handDefinition.getFinger(FingerType.Fifth);
-           U5.Text = tmp.upperThreshold.ToString();
+           finger = handDefinition.getFinger(FingerType.Fifth);
+           U5.Text = finger.upperThreshold.ToString();
            
 
-           dataGloveProcessed += ligthUpTheLabels;
+           dataGloveProcessed += lightUpTheLabels;
 
            handGestureHolder = new HandGesturesHolder();
 
@@ -85,11 +85,11 @@ namespace FistStateDetector
                 {
 
                     lastHandDisplay = display;
-                    bool result = communicator.sendMessage(display);
+                    communicator.sendMessage(display);
 
                 }
 
-                DataGloveProcessed userInterfaceInvoker = new DataGloveProcessed(ligthUpTheLabels);
+                DataGloveProcessed userInterfaceInvoker = new DataGloveProcessed(lightUpTheLabels);
                 // This already runs on the UI thread, so Invoke runs the update synchronously.
                 this.Invoke(userInterfaceInvoker, hand, display);
             }
@@ -110,7 +110,7 @@ namespace FistStateDetector
               /// A null hand leaves the finger labels as they were but still updates the gesture
               /// text.
               /// </summary>
-              private void ligthUpTheLabels(Hand hand, String gestureDisplay)
+              private void lightUpTheLabels(Hand hand, String gestureDisplay)
               {
                   if (hand != null)
                   {
@@ -162,28 +162,28 @@ namespace FistStateDetector
               private void setHandDefinitionValue(object sender, EventArgs e)
               {
                   TextBox box = (TextBox)sender;
-                  FingerDefinition tmp = null;
+                  FingerDefinition finger = null;
                       switch (box.Name)
                       {
 
                           case "U1":
-                              tmp = handDefinition.getFinger(FingerType.First);
+                              finger = handDefinition.getFinger(FingerType.First);
                               break;
 
                           case "U2":
-                              tmp = handDefinition.getFinger(FingerType.Second);
+                              finger = handDefinition.getFinger(FingerType.Second);
                               break;
 
                           case "U3":
-                              tmp = handDefinition.getFinger(FingerType.Third);
+                              finger = handDefinition.getFinger(FingerType.Third);
                               break;
 
                           case "U4":
-                              tmp = handDefinition.getFinger(FingerType.Fourth);
+                              finger = handDefinition.getFinger(FingerType.Fourth);
                               break;
 
                           case "U5":
-                              tmp = handDefinition.getFinger(FingerType.Fifth);
+                              finger = handDefinition.getFinger(FingerType.Fifth);
                               break;
                       }
 
@@ -192,9 +192,9 @@ namespace FistStateDetector
                       if (!int.TryParse(box.Text, out value))
                           return;
 
-                      tmp.upperThreshold = value;
+                      finger.upperThreshold = value;
 
-                      handDefinition.addFinger(tmp.fingerType, tmp);
+                      handDefinition.addFinger(finger.fingerType, finger);
               }
 
         HandDefinition handDefinition = null;

@@ -21,44 +21,43 @@ namespace FistStateDetector
         /// 3-digit fields at offsets 4, 10, 16, 22 and 28, six apart. A shorter or non-numeric
         /// reply throws.
         /// </summary>
-        public Hand currentHandPosture(String dataFromGlow)
+        public Hand currentHandPosture(String dataFromGlove)
         {
-            if(dataFromGlow == null || dataFromGlow == "")
+            if(dataFromGlove == null || dataFromGlove == "")
                 return null ;
 
-            // The fields are in reverse order: offset 4 is the First finger and offset 28 the
-            // Fifth.
-            String l5 = dataFromGlow.Substring(4, 3);
-            String l4 = dataFromGlow.Substring(10, 3);
-            String l3 = dataFromGlow.Substring(16, 3);
-            String l2 = dataFromGlow.Substring(22, 3);
-            String l1 = dataFromGlow.Substring(28, 3);
+            // Offset 4 is the First finger and offset 28 the Fifth.
+            String first = dataFromGlove.Substring(4, 3);
+            String second = dataFromGlove.Substring(10, 3);
+            String third = dataFromGlove.Substring(16, 3);
+            String fourth = dataFromGlove.Substring(22, 3);
+            String fifth = dataFromGlove.Substring(28, 3);
 
             Hand hand = new Hand();
 
             hand.addFinger(FingerType.First,
-                new parts.Finger(FingerType.First, int.Parse(l5),
-                    getFingerState(FingerType.First, l5))
+                new parts.Finger(FingerType.First, int.Parse(first),
+                    getFingerState(FingerType.First, first))
                 );
 
             hand.addFinger(FingerType.Second,
-                new parts.Finger(FingerType.Second, int.Parse(l4),
-                    getFingerState(FingerType.Second, l4))
+                new parts.Finger(FingerType.Second, int.Parse(second),
+                    getFingerState(FingerType.Second, second))
                 );
 
             hand.addFinger(FingerType.Third,
-                new parts.Finger(FingerType.Third, int.Parse(l3),
-                    getFingerState(FingerType.Third, l3))
+                new parts.Finger(FingerType.Third, int.Parse(third),
+                    getFingerState(FingerType.Third, third))
                 );
 
             hand.addFinger(FingerType.Fourth,
-                new parts.Finger(FingerType.Fourth, int.Parse(l2),
-                    getFingerState(FingerType.Fourth, l2))
+                new parts.Finger(FingerType.Fourth, int.Parse(fourth),
+                    getFingerState(FingerType.Fourth, fourth))
                 );
 
             hand.addFinger(FingerType.Fifth,
-                new parts.Finger(FingerType.Fifth, int.Parse(l1),
-                    getFingerState(FingerType.Fifth, l1))
+                new parts.Finger(FingerType.Fifth, int.Parse(fifth),
+                    getFingerState(FingerType.Fifth, fifth))
                 );
 
             return hand;

@@ -23,9 +23,7 @@ namespace RS232Serial
             {
                 dataGlove = new DataGloveReader();
 
-                bool res = dataGlove.setUp();
-
-                if (!res)
+                if (!dataGlove.setUp())
                     dataGlove = null;
                 
             }
@@ -49,7 +47,6 @@ namespace RS232Serial
                 com.StopBit = Rs232.DataStopBit.StopBit_1;
                 com.Parity = Rs232.DataParity.Parity_None;
                 com.Port = 8;
-                com.Timeout = 1500;
                 com.Timeout = 1500;
                 com.Rts = true;
                 com.Dtr = true;

@@ -6,13 +6,13 @@ namespace FistStateDetector.parts
     class Finger
     {
         public FingerType fingerType;
-        public int stateOnGlowe;
+        public int stateOnGlove;
         public FingerState fingerState;
 
         public Finger(FingerType fingerType, int stateOnGlove, FingerState fingerState)
         {
             this.fingerType = fingerType;
-            this.stateOnGlowe = stateOnGlove;
+            this.stateOnGlove = stateOnGlove;
             this.fingerState = fingerState;
         }
     }
