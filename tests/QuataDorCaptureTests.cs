@@ -11,7 +11,7 @@ using capture::QuataDorCapture;
 using capture::QuataDorCapture.calibration;
 using capture::QuataDorCapture.camera;
 using capture::QuataDorCapture.drawings;
-using capture::QuataDorCapture.waiving;
+using capture::QuataDorCapture.waving;
 using QuataDor;
 using Xunit;
 using Message = AirPlug.Message;
@@ -151,14 +151,14 @@ namespace Tests
         /// </summary>
         static bool sweep(int step, params int[] turns)
         {
-            WaivingDetector d = new WaivingDetector();
+            WavingDetector d = new WavingDetector();
             int x = turns[0];
-            bool detected = d.detectWaiving(x);
+            bool detected = d.detectWaving(x);
             foreach (int turn in turns)
                 while (x != turn)
                 {
                     x += turn > x ? step : -step;
-                    detected |= d.detectWaiving(x);
+                    detected |= d.detectWaving(x);
                 }
             return detected;
         }
@@ -169,11 +169,11 @@ namespace Tests
         /// </summary>
         static bool glide(int[] frames, params int[] turns)
         {
-            WaivingDetector d = new WaivingDetector();
-            bool detected = d.detectWaiving(turns[0]);
+            WavingDetector d = new WavingDetector();
+            bool detected = d.detectWaving(turns[0]);
             for (int s = 1; s < turns.Length; s++)
                 for (int f = 1; f <= frames[s - 1]; f++)
-                    detected |= d.detectWaiving(turns[s - 1] + (turns[s] - turns[s - 1]) * f / frames[s - 1]);
+                    detected |= d.detectWaving(turns[s - 1] + (turns[s] - turns[s - 1]) * f / frames[s - 1]);
             return detected;
         }
 

@@ -5,7 +5,7 @@ using QuataDor;
 using System.Collections.Generic;
 using QuataDorCapture.drawings;
 using QuataDorCapture.camera;
-using QuataDorCapture.waiving;
+using QuataDorCapture.waving;
 using QuataDorCapture;
 using QuataDorCapture.calibration;
 
@@ -42,7 +42,7 @@ namespace QuataDorCapture
         private OptionsScreen optionsScreen = null;
         private PlugCommunicator communicator;
         private CalibrationScreen calibrationScreen = null;
-        private WaivingDetector waivingDetector;
+        private WavingDetector wavingDetector;
         private HandStabilityDetector handStableDetector = null;
         private Label displayLabel;
         private String lastMessageToInputManager;
@@ -104,7 +104,7 @@ namespace QuataDorCapture
             this.currentFrame = 0;
             // Must be set before the stability detector below is built from it.
             this.cameraFramerate = 120;
-            this.waivingDetector = new WaivingDetector();
+            this.wavingDetector = new WavingDetector();
             this.handStableDetector = new HandStabilityDetector(this.cameraFramerate);
             this.communicator = new PlugCommunicator("input.position.wrist", "wrist_position");
             this.communicator.startCalibration = this;
@@ -347,7 +347,7 @@ namespace QuataDorCapture
                 int y = (int)joints[i].Y;
                 // Only the first joint feeds the detectors and the wrist message, so with several
                 // markers their points do not arrive interleaved.
-                bool waving = i == 0 && waivingDetector.detectWaiving(x);
+                bool waving = i == 0 && wavingDetector.detectWaving(x);
                 bool holding = i == 0 && handStableDetector.detectHolding(x, y);
 
                 int textX = x + 10;

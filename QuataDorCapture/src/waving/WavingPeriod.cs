@@ -1,9 +1,9 @@
-namespace QuataDorCapture.waiving
+namespace QuataDorCapture.waving
 {
     /// <summary>
     /// One stroke of a wave between two direction changes.
     /// </summary>
-    class WaivingPeriod
+    class WavingPeriod
     {
         public int framesInSameMotion; //number of frames in this motion direction
         public int pointOfStartMotion; //point where the motion started

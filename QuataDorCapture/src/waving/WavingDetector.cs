@@ -3,16 +3,16 @@ using System.Collections;
 using System.Linq;
 using QuataDorCapture.drawings;
 
-namespace QuataDorCapture.waiving
+namespace QuataDorCapture.waving
 {
     /// <summary>
     /// Recognises a wave from horizontal positions: a run of strokes in alternate directions with
     /// similar length and speed.
     /// </summary>
-    class WaivingDetector
+    class WavingDetector
     {
-        //Number of directions changes needed before we consider a waiving
-        public const int NUM_OF_WAIVES_TO_DETECT_WAIVING = 3;
+        //Number of directions changes needed before we consider a waving
+        public const int NUM_OF_WAVES_TO_DETECT_WAVING = 3;
 
         /// <summary>
         /// last point
@@ -22,8 +22,8 @@ namespace QuataDorCapture.waiving
         //represents the gradient
         private int lastGradient = 0;
 
-        //have we detected a waiving
-        private bool waivingDetected = false;
+        //have we detected a waving
+        private bool wavingDetected = false;
 
         //Number of frames with the current motion type
         private int currentFrames = 0;
@@ -31,11 +31,11 @@ namespace QuataDorCapture.waiving
         //Calibration board
         private CalibrationBoard calibrationBoard = null;
 
-        //list that will hold the last "NUM_OF_WAIVES_TO_DETECT_WAIVING" direction changes
-        private ArrayList waivingPeriods = null;
+        //list that will hold the last "NUM_OF_WAVES_TO_DETECT_WAVING" direction changes
+        private ArrayList wavingPeriods = null;
 
         /**
-         * Percentage of variance that the waiving movement can have
+         * Percentage of variance that the waving movement can have
          */ 
         public float movementVarianceInPercentage;
 
@@ -45,26 +45,26 @@ namespace QuataDorCapture.waiving
         public float gradientVarianceInPercentage;
 
         /// <summary>
-        /// Defines the smallest waiving in the screen that we should consider
+        /// Defines the smallest waving in the screen that we should consider
         /// </summary>
-        public float smallestWaivingInScreenAreaInPercentage;
+        public float smallestWavingInScreenAreaInPercentage;
 
-        public WaivingDetector()
+        public WavingDetector()
         {
             calibrationBoard = CalibrationBoard.getCalibrationBoard();
-            waivingPeriods = new ArrayList();
+            wavingPeriods = new ArrayList();
             // Length may differ by half of the first stroke, speed by 70% of it, and strokes
             // shorter than 5% of the calibrated width are ignored.
             movementVarianceInPercentage = 0.5f;
             gradientVarianceInPercentage = 0.7f;
-            smallestWaivingInScreenAreaInPercentage = 0.05f;
+            smallestWavingInScreenAreaInPercentage = 0.05f;
         }
 
         /// <summary>
         /// Feeds one X position per frame; returns the last result, which holds until the next
         /// accepted direction change.
         /// </summary>
-        internal bool detectWaiving(int x)
+        internal bool detectWaving(int x)
         {
             int currentGradient = x - lastPointX;
             lastPointX = x;
@@ -73,7 +73,7 @@ namespace QuataDorCapture.waiving
 
             // A frame without movement is a pause within the stroke, not a change of direction.
             if (currentGradient == 0)
-                return waivingDetected;
+                return wavingDetected;
 
             
             //found change in direction
@@ -86,35 +86,35 @@ namespace QuataDorCapture.waiving
                  * otherwise we ignore the movement.
                  */ 
 
-                WaivingPeriod period = new WaivingPeriod();
+                WavingPeriod period = new WavingPeriod();
 
                 //complete the current period and start another one
-                if (waivingPeriods.Count > 0)
+                if (wavingPeriods.Count > 0)
                 {
-                    WaivingPeriod lastPeriod = (WaivingPeriod)waivingPeriods[waivingPeriods.Count - 1];
+                    WavingPeriod lastPeriod = (WavingPeriod)wavingPeriods[wavingPeriods.Count - 1];
 
                     //get distance form the start point to the finish point
-                    if (Math.Abs(x - lastPeriod.pointOfStartMotion) < (smallestWaivingInScreenAreaInPercentage * (calibrationBoard.downRight.X - calibrationBoard.downLeft.X)))
-                        return waivingDetected;
+                    if (Math.Abs(x - lastPeriod.pointOfStartMotion) < (smallestWavingInScreenAreaInPercentage * (calibrationBoard.downRight.X - calibrationBoard.downLeft.X)))
+                        return wavingDetected;
                     lastPeriod.pointOfFinishingMotion = x;
                     lastPeriod.framesInSameMotion = currentFrames;
                 }
 
-                //check if we ended a waiving motion
-                waivingDetected = checkForLastWaivings();
+                //check if we ended a waving motion
+                wavingDetected = checkForLastWavings();
                 
                 //add this new direction to the end of the list
                 period.pointOfStartMotion = x;
 
                 // Keeps only the last three periods.
-                if (waivingPeriods.Count == NUM_OF_WAIVES_TO_DETECT_WAIVING) waivingPeriods.RemoveAt(0);
+                if (wavingPeriods.Count == NUM_OF_WAVES_TO_DETECT_WAVING) wavingPeriods.RemoveAt(0);
                 
-                waivingPeriods.Add(period);
+                wavingPeriods.Add(period);
                 currentFrames = 0;
             }
             else
                 lastGradient = currentGradient;
-            return waivingDetected;
+            return wavingDetected;
         }
 
 
@@ -122,7 +122,7 @@ namespace QuataDorCapture.waiving
         {
             String toReturn = "";
 
-            foreach (WaivingPeriod s in myStringArray)
+            foreach (WavingPeriod s in myStringArray)
             {
                 toReturn = toReturn + " " + s.framesInSameMotion;
             }
@@ -135,11 +135,11 @@ namespace QuataDorCapture.waiving
         /// Compares the oldest stroke with each later one by length and speed; needs three periods
         /// and a first stroke with frames.
         /// </summary>
-        internal bool checkForLastWaivings()
+        internal bool checkForLastWavings()
         {
-            if (waivingPeriods.Count < NUM_OF_WAIVES_TO_DETECT_WAIVING) return false;
+            if (wavingPeriods.Count < NUM_OF_WAVES_TO_DETECT_WAVING) return false;
 
-            WaivingPeriod firstPeriod = (WaivingPeriod)waivingPeriods[0];
+            WavingPeriod firstPeriod = (WavingPeriod)wavingPeriods[0];
             if (firstPeriod.framesInSameMotion == 0) return false;
 
             //Distance per frame
@@ -148,21 +148,21 @@ namespace QuataDorCapture.waiving
             //Variance for gradient
             float varianceForGradient = firstDistancePerFrame * gradientVarianceInPercentage;
 
-            //Distance for first motion in this NUM_OF_WAIVES_TO_DETECT_WAIVING
+            //Distance for first motion in this NUM_OF_WAVES_TO_DETECT_WAVING
             float firstDistanceInScreen = Math.Abs(firstPeriod.pointOfFinishingMotion - firstPeriod.pointOfStartMotion);
 
-            if (firstDistanceInScreen < (smallestWaivingInScreenAreaInPercentage * (calibrationBoard.downRight.X - calibrationBoard.downLeft.X)))
+            if (firstDistanceInScreen < (smallestWavingInScreenAreaInPercentage * (calibrationBoard.downRight.X - calibrationBoard.downLeft.X)))
                 return false;
 
 
             //Variance in distance
             float varianceForDistance = firstDistanceInScreen * movementVarianceInPercentage;
 
-            Console.WriteLine("Inside("+waivingPeriods.Count+")");
+            Console.WriteLine("Inside("+wavingPeriods.Count+")");
             Console.WriteLine(firstPeriod.pointOfStartMotion + "," + firstPeriod.pointOfFinishingMotion);
-            for (int i = 1; i < waivingPeriods.Count; i++)
+            for (int i = 1; i < wavingPeriods.Count; i++)
             {
-                WaivingPeriod currentPeriod = (WaivingPeriod)waivingPeriods[i];
+                WavingPeriod currentPeriod = (WavingPeriod)wavingPeriods[i];
                 // A later stroke with 0 frames would give an infinite speed.
                 float currentDistancePerFrame = (float)Math.Abs(currentPeriod.pointOfFinishingMotion - currentPeriod.pointOfStartMotion) / currentPeriod.framesInSameMotion;
                 Console.WriteLine(currentPeriod.pointOfStartMotion + "," + currentPeriod.pointOfFinishingMotion);

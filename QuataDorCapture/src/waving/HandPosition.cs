@@ -1,6 +1,6 @@
 using System;
 
-namespace QuataDorCapture.waiving
+namespace QuataDorCapture.waving
 {
     struct HandPosition
     {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Linq;
 using QuataDorCapture.drawings;
 
-namespace QuataDorCapture.waiving
+namespace QuataDorCapture.waving
 {
     /// <summary>
     /// Reports a hand held still: every position in the window lies within a radius of the window's
