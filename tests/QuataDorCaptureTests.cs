@@ -27,7 +27,7 @@ namespace Tests
         {
             File.Delete("calibrationData.txt");
             typeof(CalibrationBoard).GetField("calibrationBoard", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(JointFinder).GetField("renderer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(JointFinder).GetField("jointFinder", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         public static CalibrationBoard board(int left, int top, int right, int bottom)

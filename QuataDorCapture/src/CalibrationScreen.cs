@@ -43,7 +43,7 @@ namespace QuataDorCapture
             // are ignored.
             if (points.Length != 1)
                 return;
-            this.setPoint(350 - (int)points[0].X, (int)points[0].Y);
+            this.setPoint(CalibrationBoard.CAPTURE_WIDTH - (int)points[0].X, (int)points[0].Y);
         }
 
         internal void setPoint(int x, int y)

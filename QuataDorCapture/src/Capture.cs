@@ -27,7 +27,6 @@ namespace QuataDorCapture
         {
 
             form = new MainScreen();
-            Capture teste = new Capture();
             Application.Run(form);
                         
         }

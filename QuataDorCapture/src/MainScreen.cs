@@ -343,7 +343,7 @@ namespace QuataDorCapture
                 // Mirrors X across the 350-pixel panel, so X = 100 becomes x = 250;
                 // CalibrationScreen applies the same mirror, keeping calibration and live points
                 // in one space.
-                int x = 350-  (int)joints[i].X;
+                int x = CalibrationBoard.CAPTURE_WIDTH - (int)joints[i].X;
                 int y = (int)joints[i].Y;
                 // Only the first joint feeds the detectors and the wrist message, so with several
                 // markers their points do not arrive interleaved.
@@ -356,23 +356,23 @@ namespace QuataDorCapture
                 SizeF stringSize = graph.MeasureString(drawString, font);
                 // Keeps the label inside the panel: at x = 300 with a text width of 80, textX =
                 // 300 - 80 - 10 = 210.
-                if (x + stringSize.Width > 350)
+                if (x + stringSize.Width > CalibrationBoard.CAPTURE_WIDTH)
                 {
                     textX = x - (int)stringSize.Width - 10;
                 }
                 graph.DrawString(drawString, font, brushText, textX, textY);
                 // The dot is drawn only inside the 350 x 290 panel, but the coordinate text is
                 // drawn even when the point is outside it.
-                if ((x >= 0 && x < 350) && (y >= 0 && y < 290))
+                if ((x >= 0 && x < CalibrationBoard.CAPTURE_WIDTH) && (y >= 0 && y < CalibrationBoard.CAPTURE_HEIGHT))
                     graph.FillEllipse(brush, x - 5, y - 5, 10, 10);
                 // The rectangle width comes from the two upper corners and its height from the
                 // left-hand corners; the lower-right corner is not used.
                 using (Pen pen = new Pen(Color.Red)) graph.DrawRectangle(pen, new Rectangle(board.upperLeft.X, board.upperLeft.Y, board.upperRight.X - board.upperLeft.X, board.downLeft.Y - board.upperLeft.Y));
                 Point calibratedJoint = board.calibratePoints(x, y);
-                if (calibratedJoint.X >= 0 && calibratedJoint.X <= 350 && calibratedJoint.Y >= 0 && calibratedJoint.Y <= 290)
+                if (calibratedJoint.X >= 0 && calibratedJoint.X <= CalibrationBoard.CAPTURE_WIDTH && calibratedJoint.Y >= 0 && calibratedJoint.Y <= CalibrationBoard.CAPTURE_HEIGHT)
                     graphCalibrated.FillEllipse(brush, calibratedJoint.X - 5, calibratedJoint.Y - 5, 10, 10);
 
-                GridBoard gridBoard = GridBoard.getGridBoard(350, 290);
+                GridBoard gridBoard = GridBoard.getGridBoard(CalibrationBoard.CAPTURE_WIDTH, CalibrationBoard.CAPTURE_HEIGHT);
                 // int.Parse throws on row or column text that is not a whole number; the exception
                 // reaches the catch in FrameArrivesCameraOne.
                 gridBoard.drawGrid(graphCalibrated, int.Parse(this.optionsScreen.rowValue.Text), int.Parse(this.optionsScreen.colValue.Text));

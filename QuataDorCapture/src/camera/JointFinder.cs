@@ -25,9 +25,9 @@ namespace QuataDorCapture.camera
         /// Learning lasts 41 calls (counts 0 to 40); a point must then have been seen more than 38
         /// times to be ignored.
         /// </summary>
-        private float stabileFrames = 40; //number of frames needed to detect a point to be stable
+        private float stableFrames = 40; //number of frames needed to detect a point to be stable
 
-        private static JointFinder renderer = null;
+        private static JointFinder jointFinder = null;
         private INPSmoothing smoothing;
 
         private JointFinder()
@@ -42,14 +42,14 @@ namespace QuataDorCapture.camera
         /// </summary>
         public static JointFinder getJointFinder(int _markerNumbers)
         {
-            if (renderer == null)
+            if (jointFinder == null)
             {
-                renderer = new JointFinder();
+                jointFinder = new JointFinder();
             }
-            renderer.markerNumbers = _markerNumbers;
-            renderer.calculateMarkers = _markerNumbers > 0 ? true:false; 
+            jointFinder.markerNumbers = _markerNumbers;
+            jointFinder.calculateMarkers = _markerNumbers > 0;
              
-            return renderer;
+            return jointFinder;
         }
 
         // This method extracts the points from the frame if enabled - calculateMarkers is true
@@ -63,7 +63,7 @@ namespace QuataDorCapture.camera
                 if (calculateMarkers && markerNumbers <= frame.Count)
                 {
                     //counts how often each point appears to find the stable points
-                    if (adaptiveFrames <= stabileFrames)
+                    if (adaptiveFrames <= stableFrames)
                     {
                         for (int i = 0; i < frame.Count; i++)
                         {
@@ -72,7 +72,7 @@ namespace QuataDorCapture.camera
                             int x = (int)decimal.Round(decimal.Parse(((INPObject)frame.Item(i)).X.ToString()), 0);
                             int y = (int)decimal.Round(decimal.Parse(((INPObject)frame.Item(i)).Y.ToString()), 0);
 
-                            PointF point = new PointF((int)x, (int)y);
+                            PointF point = new PointF(x, y);
                             // Keys are PointF.ToString text, so the same rounded point always hits
                             // the same entry.
                             if (stablePointsInDetection.Contains(point.ToString()))
@@ -88,12 +88,12 @@ namespace QuataDorCapture.camera
                         }
 
                         //if we detected all points for "stableFrames" then we scan them all to find the stable joints
-                        if (adaptiveFrames == stabileFrames)
+                        if (adaptiveFrames == stableFrames)
                         {
                             foreach (String stablePoint in stablePointsInDetection.Keys)
                             {
                                 int frequency = (int)stablePointsInDetection[stablePoint];
-                                if (frequency > stabileFrames * 0.95) //point needs to appear on 95% of frames to be stable
+                                if (frequency > stableFrames * 0.95) //point needs to appear on 95% of frames to be stable
                                 {
                                     stablePoints.Add(stablePoint, null); //filling the hashtable with the stable points
                                 }
@@ -113,9 +113,9 @@ namespace QuataDorCapture.camera
                     for (int i = 0; i < frame.Count; i++)
                     {
                         int x = (int)decimal.Round(decimal.Parse(((INPObject)frame.Item(i)).X.ToString()), 0);
-                        int  y = (int)decimal.Round(decimal.Parse(((INPObject)frame.Item(i)).Y.ToString()), 0);
+                        int y = (int)decimal.Round(decimal.Parse(((INPObject)frame.Item(i)).Y.ToString()), 0);
                         
-                        PointF point = new PointF((int)x, (int)y);
+                        PointF point = new PointF(x, y);
                         //else insert it in the array
                         if (stablePoints.ContainsKey(point.ToString())) 
                             continue;

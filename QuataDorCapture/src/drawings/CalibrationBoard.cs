@@ -77,8 +77,7 @@ namespace QuataDorCapture.drawings
                 if( ! point.Contains(",") ) return Point.Empty;
 
                 String[] coords = point.Split(',');
-                Point result= new Point(int.Parse(coords[0]), int.Parse(coords[1]));
-                return result;
+                return new Point(int.Parse(coords[0]), int.Parse(coords[1]));
             }catch(Exception e)
             {
                 Console.Out.WriteLine("Problems reading from file: " + e.Message);
@@ -120,7 +119,7 @@ namespace QuataDorCapture.drawings
                     if (upperRight.X - downLeft.X <= 0)
                         calibratedPoint.X = CAPTURE_WIDTH;
                     else
-                        calibratedPoint.X = Convert.ToInt32(((float)(xCoord - downLeft.X) / (float)(upperRight.X - downLeft.X)) * 350);
+                        calibratedPoint.X = Convert.ToInt32(((float)(xCoord - downLeft.X) / (upperRight.X - downLeft.X)) * CAPTURE_WIDTH);
 
             if (yCoord < upperLeft.Y)
                 calibratedPoint.Y = 0;
@@ -131,7 +130,7 @@ namespace QuataDorCapture.drawings
                     if (downLeft.Y - upperLeft.Y <= 0)
                         calibratedPoint.Y = CAPTURE_HEIGHT;
                     else
-                        calibratedPoint.Y = Convert.ToInt32(((float)(yCoord - upperLeft.Y) / (float)(downLeft.Y - upperLeft.Y)) * 290);
+                        calibratedPoint.Y = Convert.ToInt32(((float)(yCoord - upperLeft.Y) / (downLeft.Y - upperLeft.Y)) * CAPTURE_HEIGHT);
 
             return calibratedPoint;
         }

@@ -26,24 +26,22 @@ namespace QuataDorCapture.drawings
         {
             // Cell size is rounded, so the last row or column can be narrower or wider than the
             // rest.
-            int height1 = Convert.ToInt32(((float)this.height / (float)rows));
+            int rowHeight = Convert.ToInt32((float)this.height / rows);
 
-            int start;
-            start = height1;
+            int start = rowHeight;
             while (start < this.height)
             {
                 g.DrawLine(pen, 0, start, width, start);
-                start = start + height1;
+                start = start + rowHeight;
             }
 
-            int width1;
-            width1 = Convert.ToInt32((float)this.width / (float)cols);
+            int columnWidth = Convert.ToInt32((float)this.width / cols);
 
-            start = width1;
+            start = columnWidth;
             while (start < this.width)
             {
                 g.DrawLine(pen, start, 0, start, this.height);
-                start = start + width1;
+                start = start + columnWidth;
             }
         }
 

@@ -64,8 +64,7 @@ namespace QuataDorCapture.waving
             currentHandPosition = new HandPosition();
 
 
-            Boolean handHolding = analyzeDataInBuffer();
-            return handHolding;
+            return analyzeDataInBuffer();
         }
 
         private Boolean analyzeDataInBuffer()
