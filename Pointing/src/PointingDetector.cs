@@ -15,12 +15,12 @@ namespace Pointing {
 
         [STAThread]
         static void Main(string[] args) {
-            // instance of the message processor "MessageHandler"
-            PointingDetector mh = new PointingDetector();
+            // instance of the message processor
+            PointingDetector detector = new PointingDetector();
 
             // receiving the CNS information (IP, port number)
             Config info = new Config();
-            string CNS_IP_ADDRESS = info.CNS_ADDRESS;
+            string cnsAddress = info.CNS_ADDRESS;
             String whiteBoard = info.WHITE_BOARD;
             int portnum = info.CNS_PORT;
 
@@ -31,7 +31,7 @@ namespace Pointing {
             motionStar.initialize();
 
             // connecting to AirPlug
-            AirPlug.AirPlug plug = new AirPlug.AirPlug(MY_NAME, CNS_IP_ADDRESS, portnum, mh);
+            AirPlug.AirPlug plug = new AirPlug.AirPlug(MY_NAME, cnsAddress, portnum, detector);
             // connecting to cns module
             if (plug.init() == false)
             {
@@ -43,8 +43,8 @@ namespace Pointing {
 
             // One message object is reused for every post, and only its content changes between
             // sends.
-            Message msg2 = new Message(MY_NAME, whiteBoard, PUBLISHING);
-            msg2.language = "English";
+            Message msg = new Message(MY_NAME, whiteBoard, PUBLISHING);
+            msg.language = "English";
 
             while (true)
             {
@@ -67,22 +67,22 @@ namespace Pointing {
                         // sent again.
                         if (myStatus != Status.pointingRight)
                         {
-                            msg2.content = "right";
+                            msg.content = "right";
                             myStatus = Status.pointingRight;
 
                             Console.Write("right");
-                            Console.WriteLine(plug.postMessage("WB1", msg2, ""));
+                            Console.WriteLine(plug.postMessage("WB1", msg, ""));
                         }
                     }
                     else if (data.data[0][0] <= 50.0f)
                     {//pointing left state
                         if (myStatus != Status.pointingLeft)
                         {
-                            msg2.content = "left";
+                            msg.content = "left";
                             myStatus = Status.pointingLeft;
 
                             Console.Write("left");
-                            Console.WriteLine(plug.postMessage("WB1", msg2, ""));
+                            Console.WriteLine(plug.postMessage("WB1", msg, ""));
                         }
                     }
                     // Only the pointing branch waits 200 ms; while idle the tracker is polled
