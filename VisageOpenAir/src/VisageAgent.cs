@@ -38,8 +38,8 @@ namespace VisageOpenAir
         [STAThread()]
 		private static void Main(String[] args)
 		{
-            VisageAgent action = new VisageAgent();
-            action.start();
+            VisageAgent agent = new VisageAgent();
+            agent.start();
             // Keeps the process alive; all work happens in the plug's message callbacks.
             while (true)
                 System.Threading.Thread.Sleep(100);
@@ -59,7 +59,7 @@ namespace VisageOpenAir
                 System.Console.WriteLine("Fail to connect to CNS.");
                 System.Windows.Forms.Application.Exit();
                 return;
-            };
+            }
 
             if (!plug.openTwoWayConnectionTo(WB))
             {
@@ -134,7 +134,7 @@ namespace VisageOpenAir
                 // Only a phrase's own text nodes contribute text; comment nodes are skipped.
                 if (children[i].NodeType == XmlNodeType.Element )
                 {
-                    output = traverseCastCommand((System.Xml.XmlElement)children[i], output);
+                    output = traverseCastCommand((XmlElement)children[i], output);
                 }
                 else if (children[i].NodeType == XmlNodeType.Text && node.LocalName.Equals("phrase"))
                 {
