@@ -11,7 +11,7 @@ namespace QuataDorCapture.waving
     /// </summary>
     class WavingDetector
     {
-        //Number of directions changes needed before we consider a waving
+        //Number of directions changes needed before we consider it a wave
         public const int NUM_OF_WAVES_TO_DETECT_WAVING = 3;
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace QuataDorCapture.waving
         //represents the gradient
         private int lastGradient = 0;
 
-        //have we detected a waving
+        //have we detected a wave
         private bool wavingDetected = false;
 
         //Number of frames with the current motion type
@@ -45,7 +45,7 @@ namespace QuataDorCapture.waving
         public float gradientVarianceInPercentage;
 
         /// <summary>
-        /// Defines the smallest waving in the screen that we should consider
+        /// Defines the smallest wave in the screen that we should consider
         /// </summary>
         public float smallestWavingInScreenAreaInPercentage;
 
